@@ -1,0 +1,15 @@
+using GoogleMobileAds.Api;
+namespace GoogleMobileAds.Common
+{
+	/// <summary>
+	/// Banner operations: create, load a request, show, hide and destroy.
+	/// </summary>
+	internal interface IGoogleMobileAdsBannerClient
+	{
+		void CreateBannerView(string adUnitId, AdSize adSize, AdPosition position);
+		void LoadAd(AdRequest request);
+		void ShowBannerView();
+		void HideBannerView();
+		void DestroyBannerView();
+	}
+}

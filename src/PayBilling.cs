@@ -1,0 +1,4 @@
+/// <summary>
+/// Callback that receives a single billing string.
+/// </summary>
+public delegate void PayBilling(string Billing);
