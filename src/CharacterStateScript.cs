@@ -6,6 +6,18 @@ using UnityEngine;
 /// </summary>
 public class CharacterStateScript : MonoBehaviour
 {
+	/// <summary>
+	/// Index into CharacterState, in the order of MainRoot.CharacterList and the *Ret columns.
+	/// </summary>
+	public enum CHARACTER
+	{
+		COWBOY,
+		RAMBO,
+		EXORCIST,
+		INDIANA,
+		BRUCELEE
+	}
+
 	public CharacterStateData [] CharacterState = new CharacterStateData [5];
 
 	/// <summary>

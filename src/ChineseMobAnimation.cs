@@ -174,8 +174,8 @@ public class ChineseMobAnimation : MonoBehaviour
 	}
 
 	private void Instance_ActiveMainGameEventChanged(object sender, MainRoot.MainGameEventChangeReason reason){
-		// A level start, failure or success clears every remaining mob without any score or drop.
-		if((reason == MainRoot.MainGameEventChangeReason.Start) || (reason == MainRoot.MainGameEventChangeReason.Failed) || (reason == MainRoot.MainGameEventChangeReason.Success)){
+		// Leaving the level (None), failure or success clears every remaining mob without any score or drop.
+		if((reason == MainRoot.MainGameEventChangeReason.None) || (reason == MainRoot.MainGameEventChangeReason.Failed) || (reason == MainRoot.MainGameEventChangeReason.Success)){
             if (this.gameObject != null)
             {
                 ReleaseEvent();
@@ -188,7 +188,7 @@ public class ChineseMobAnimation : MonoBehaviour
     {
         // A grenade that kills, or that lands on a mob already at 0 HP, always gives the critical
         // death and RewardCriScore. An attacking mob ignores it.
-        if (reason == PlayerManager.GameItemUseEventReason.ItemSlot0Use)
+        if (reason == PlayerManager.GameItemUseEventReason.GrenadeUse)
         {
             if (!bAttack)
             {

@@ -52,8 +52,8 @@ public class GambleBoxAnimation : MonoBehaviour
 
 	private void Instance_ActiveMainGameEventChanged(object sender, MainRoot.MainGameEventChangeReason reason)
 	{
-		// Play, Success and Failed all remove any box still on the field.
-		if(reason == MainRoot.MainGameEventChangeReason.Play || reason == MainRoot.MainGameEventChangeReason.Success || reason == MainRoot.MainGameEventChangeReason.Failed)
+		// Leaving the level (None), Success and Failed all remove any box still on the field.
+		if(reason == MainRoot.MainGameEventChangeReason.None || reason == MainRoot.MainGameEventChangeReason.Success || reason == MainRoot.MainGameEventChangeReason.Failed)
 		{
 			if(this.gameObject != null)
 			{
@@ -65,8 +65,8 @@ public class GambleBoxAnimation : MonoBehaviour
 
 	private void Instance_ActiveGameItemUseEventChanged(object sender, PlayerManager.GameItemUseEventReason reason)
 	{
-		// On the GerenU reason, the box plays its cancel animation without being collected.
-		if(reason == PlayerManager.GameItemUseEventReason.GerenU)
+		// On a grenade, the box plays its cancel animation without being collected.
+		if(reason == PlayerManager.GameItemUseEventReason.GrenadeUse)
 		{
 			HitPlay(true);
 		}

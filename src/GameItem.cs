@@ -46,6 +46,20 @@ public class GameItemInfomationData
 
 public class GameItemDataScript : MonoBehaviour
 {
+	/// <summary>
+	/// Index into SkillItemInfomation, in the order of the SkillItemTableInfo quantity columns.
+	/// </summary>
+	public enum ItemCode
+	{
+		GRENADE,
+		STOPWATCH,
+		SCROLL,
+		BOOST,
+		POTION1,
+		POTION2,
+		POTION3
+	}
+
 	private MainRoot MainRootScript;
 	private SqlTableEditor SqlTableScript;
 

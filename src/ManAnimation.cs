@@ -98,7 +98,7 @@ public class ManAnimation : MonoBehaviour
     void Instance_ActiveMainGameEventChanged(object sender, MainRoot.MainGameEventChangeReason reason)
     {
         // Any level end removes every man still on the field.
-        if (reason == MainRoot.MainGameEventChangeReason.LevelFailedAndMobRelease || 
+        if (reason == MainRoot.MainGameEventChangeReason.None || 
             reason == MainRoot.MainGameEventChangeReason.Success ||
             reason == MainRoot.MainGameEventChangeReason.Failed)
         {
@@ -113,8 +113,9 @@ public class ManAnimation : MonoBehaviour
 
     void Instance_ActiveGameItemUseEventChanged(object sender, PlayerManager.GameItemUseEventReason reason)
     {
-        if (reason == PlayerManager.GameItemUseEventReason.None)
+        if (reason == PlayerManager.GameItemUseEventReason.GrenadeUse)
         {
+            // The grenade does not hurt civilians.
         }
         else if (reason == PlayerManager.GameItemUseEventReason.StopTimerUse)
         {

@@ -169,7 +169,7 @@ public class MobAnimation : MonoBehaviour
 	void Instance_ActiveMainGameEventChanged (object sender, MainRoot.MainGameEventChangeReason reason)
 	{
 		// 몬스터는 게임이 끝나면 제거됨
-		if (reason == MainRoot.MainGameEventChangeReason.MainGameEnd || reason == MainRoot.MainGameEventChangeReason.Success || reason == MainRoot.MainGameEventChangeReason.Failed)
+		if (reason == MainRoot.MainGameEventChangeReason.None || reason == MainRoot.MainGameEventChangeReason.Success || reason == MainRoot.MainGameEventChangeReason.Failed)
 		{
 			// The handler destroys the mob on game end, success or failure. It releases the events
 			// first so the events are not raised on a destroyed object.

@@ -66,7 +66,7 @@ public class MobManager : MonoBehaviour {
 			Release();
 			SetMonsterPrefab();
 		}
-		else if( reason == MainRoot.MainGameEventChangeReason.Title ||
+		else if( reason == MainRoot.MainGameEventChangeReason.None ||
 				 reason == MainRoot.MainGameEventChangeReason.Success || reason == MainRoot.MainGameEventChangeReason.Failed )
 			Release();
 	}
@@ -287,9 +287,9 @@ public class MobManager : MonoBehaviour {
 				WomanObject.SetActive(true);
 				WomanObject.transform.parent = MobTransform;
 
-				WomanAnimation	ObjectMonster = WomanObject.GetComponent<WomanAnimation>();
-				ObjectMonster.nMonsterID = nID;
-				ObjectMonster.StopTutorialAnimation(0.5f);
+				WomanAnimation	TutorialWoman = WomanObject.GetComponent<WomanAnimation>();
+				TutorialWoman.nMonsterID = nID;
+				TutorialWoman.StopTutorialAnimation(0.5f);
 				return;
 			}
 

@@ -215,7 +215,7 @@ public class PlayerAnimation : MonoBehaviour
 		if(reason == MainRoot.MainGameEventChangeReason.StartGame)
 		{		
 		}
-		else if(reason == MainRoot.MainGameEventChangeReason.GameMenu)
+		else if(reason == MainRoot.MainGameEventChangeReason.None)
 		{		
 			Release();
 		}

@@ -128,8 +128,9 @@ public class WomanAnimation : MonoBehaviour
 	
 	void Instance_ActiveGameItemUseEventChanged (object sender, PlayerManager.GameItemUseEventReason reason)
 	{
-		if(reason == PlayerManager.GameItemUseEventReason.None)
+		if(reason == PlayerManager.GameItemUseEventReason.GrenadeUse)
 		{
+			// The grenade does not hurt civilians.
 		}
 		else if(reason == PlayerManager.GameItemUseEventReason.StopTimerUse)
 		{

@@ -1,0 +1,218 @@
+// Plays Unity's part for the game's scripts (shared/DESIGN.md, "The host"): builds the scenes' objects with the
+// references the inspector would set and the values of Assets/Data, runs the frames, takes the typed commands
+// and prints the scene changes and what the screen holds.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using UnityEngine;
+
+public class GameHost
+{
+	public const float Step = 1f / 30f;
+	readonly TextWriter output;
+	string lastScene = "";
+
+	public GameHost(TextWriter output)
+	{
+		this.output = output;
+		Engine.Log = line => output.WriteLine(line);
+		Engine.RegisterScene("MainScene", BuildMainScene);
+	}
+
+	// Builds the first scene and runs its first second.
+	public void Start()
+	{
+		Engine.LoadScene("MainScene");
+		Run(1f);
+	}
+
+	public void Run(float seconds)
+	{
+		for (float t = 0; t < seconds - 1e-4f; t += Step)
+		{
+			Engine.Tick(Step);
+			ReportScene();
+		}
+	}
+
+	void ReportScene()
+	{
+		GameObject root = GameObject.Find("MainRoot");
+		if (root == null) return;
+		string scene = root.GetComponent<MainRoot>().MainSceneEventReason.ToString();
+		if (scene != lastScene) { lastScene = scene; output.WriteLine("screen: " + scene); }
+	}
+
+	// One typed command; false when the program should end.
+	public bool Command(string line)
+	{
+		string[] w = line.Trim().Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+		if (w.Length == 0) return true;
+		string arg = w.Length > 1 ? string.Join(" ", w, 1, w.Length - 1) : "";
+		switch (w[0])
+		{
+		case "quit": return false;
+		case "show": Show(); return true;
+		case "wait":
+			float s;
+			if (float.TryParse(arg, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out s)) Run(s);
+			else output.WriteLine("usage: wait SECONDS");
+			return true;
+		case "click": case "press": case "release":
+			GameObject go = GameObject.Find(arg);
+			if (go == null) { output.WriteLine("no such object: " + arg); return true; }
+			if (w[0] == "click" && !UICamera.Click(go)) output.WriteLine("cannot touch: " + arg);
+			if (w[0] == "press" && !UICamera.Press(go)) output.WriteLine("cannot touch: " + arg);
+			if (w[0] == "release") UICamera.Release(go);
+			break;
+		case "tap":
+			float x, y;
+			if (w.Length == 3 && float.TryParse(w[1], out x) && float.TryParse(w[2], out y)) Input.Tap(x, y);
+			else { output.WriteLine("usage: tap X Y"); return true; }
+			break;
+		case "key":
+			KeyCode key;
+			if (Enum.TryParse(arg, out key)) Input.Key(key);
+			else { output.WriteLine("usage: key Escape"); return true; }
+			break;
+		default:
+			output.WriteLine("commands: click NAME, press NAME, release NAME, tap X Y, key Escape, wait SECONDS, show, quit");
+			return true;
+		}
+		Run(0.2f);
+		return true;
+	}
+
+	// What the screen holds: the visible labels' text and sprites' names, by object name.
+	public List<string> Screen()
+	{
+		List<string> lines = new List<string>();
+		foreach (GameObject go in Engine.Objects)
+		{
+			if (!go.activeInHierarchy) continue;
+			UILabel label = go.GetComponent<UILabel>();
+			if (label != null && Visible(label)) lines.Add("label " + go.name + ": " + label.text);
+			UISprite sprite = go.GetComponent<UISprite>();
+			if (sprite != null && Visible(sprite)) lines.Add("sprite " + go.name + ": " + sprite.spriteName);
+		}
+		return lines;
+	}
+
+	static bool Visible(UIWidget w)
+	{
+		if (!w.enabled || w.alpha <= 0f) return false;
+		for (Transform t = w.transform; t != null; t = t.parent)
+		{
+			UIPanel p = t.GetComponent<UIPanel>();
+			if (p != null && !p.enabled) return false;
+		}
+		return true;
+	}
+
+	void Show()
+	{
+		output.WriteLine("screen: " + lastScene);
+		foreach (string line in Screen()) output.WriteLine("  " + line);
+	}
+
+	// Data of a component, as its inspector holds it: Assets/Data/<component type>.json.
+	static void LoadData(Component c)
+	{
+		string file = Path.Combine(Resources.AssetsPath, "Data", c.GetType().Name + ".json");
+		if (File.Exists(file)) JsonUtility.FromJsonOverwrite(File.ReadAllText(file), c);
+	}
+
+	static GameObject Make(string name, Transform parent, params Type[] components)
+	{
+		GameObject go = new GameObject(name);
+		if (parent == null) go.SetActive(false);
+		else go.transform.parent = parent;
+		foreach (Type t in components) LoadData(go.AddComponent(t));
+		return go;
+	}
+
+	// The main scene: the objects the scripts find by name, with their components and inspector references.
+	public static void BuildMainScene()
+	{
+		List<GameObject> roots = new List<GameObject>();
+		Func<string, Type[], GameObject> top = (name, comps) => { GameObject g = Make(name, null, comps); roots.Add(g); return g; };
+
+		GameObject gameCamera = top("Main Camera", new[] { typeof(Camera), typeof(Skybox) });
+		gameCamera.tag = "MainCamera";
+		GameObject uiCamera = top("Camera", new[] { typeof(Camera) });
+		GameObject light = top("CenterLight", new[] { typeof(Light) });
+		GameObject tile = top("TilePlane", new[] { typeof(MeshRenderer) });
+		top("PreLoadingObject", new Type[0]);
+
+		GameObject data = top("DataScriptObject", new[] { typeof(CharacterStateScript), typeof(GameItemDataScript), typeof(KeyStoreScript), typeof(CashStoreScript) });
+
+		GameObject root = top("MainRoot", new[] { typeof(AudioSource), typeof(MySQLWrapper), typeof(SqlTableEditor), typeof(GameOptionManager),
+			typeof(GambleManager), typeof(TutorialManager), typeof(CameraAroundRotate), typeof(MainRoot) });
+		MainRoot main = root.GetComponent<MainRoot>();
+		main.MainCamera = gameCamera.GetComponent<Camera>();
+		main.audioSource = root.GetComponent<AudioSource>();
+		main.TilePlane = tile.GetComponent<MeshRenderer>();
+		CameraAroundRotate around = root.GetComponent<CameraAroundRotate>();
+		around.MainGameSkyBox = gameCamera.GetComponent<Skybox>();
+		around.SkyBoxMaterial = new Material { name = "SkyBoxMaterial" };
+		around.SkyBoxSnowRushMaterial = new Material { name = "SkyBoxSnowRushMaterial" };
+		around.CenterLight = light.GetComponent<Light>();
+
+		GameObject shop = top("MainShopGUI", new[] { typeof(UISelectMainScene) });
+		Make("CharacterTabGUI", shop.transform, typeof(UICharacterSelectTab));
+		Make("ItemTabGUI", shop.transform, typeof(UIItemStoreTab));
+		Make("CashStoreTabGUI", shop.transform, typeof(UICashStoreTab));
+		Make("KeyStoreTabGUI", shop.transform, typeof(UIKeyStoreTab), typeof(UIParticleStar));
+		GameObject thema = top("SelectedThemaGUI", new[] { typeof(UISelectThema) });
+		GameObject level = top("SelectedLevelGUI", new[] { typeof(UISelectLevel) });
+		GameObject game = top("MainGameGUI", new[] { typeof(UIMainGame) });
+		GameObject wait = top("MainGameWaitGUI", new[] { typeof(UIMainGameWait) });
+		GameObject success = top("SuccessGUI", new[] { typeof(UISuccess) });
+		GameObject failed = top("FailedGUI", new[] { typeof(UIFailed) });
+		GameObject menu = top("MainMenuGUI", new[] { typeof(UIMenu) });
+		GameObject reconnect = top("ReconnectGUI", new[] { typeof(UIReconnect) });
+
+		GameObject gui = top("MainGUIObject", new[] { typeof(DRAVINIA_UIManager) });
+		DRAVINIA_UIManager manager = gui.GetComponent<DRAVINIA_UIManager>();
+		manager.UiCamera = uiCamera.GetComponent<Camera>();
+		manager.MainShopObject = shop;
+		manager.SelectedThemaObject = thema;
+		manager.SelectedLevelObject = level;
+		manager.MainGameObject = game;
+		manager.MainGameWaitObject = wait;
+		manager.SuccessObject = success;
+		manager.FailedObject = failed;
+		manager.MainMenuObject = menu;
+		manager.ReconnectObject = reconnect;
+
+		GameObject sound = top("GUISound", new[] { typeof(AudioSource), typeof(GUISound) });
+		sound.GetComponent<GUISound>().audioSource = sound.GetComponent<AudioSource>();
+		GameObject addSound = top("AddGUISound", new[] { typeof(AudioSource), typeof(AddGUISound) });
+		GameObject voice = top("PlayerVoice", new[] { typeof(AudioSource), typeof(PlayerVoiceSound) });
+		GameObject damage = top("PlayerDamage", new[] { typeof(AudioSource), typeof(PlayerDamageSound) });
+		foreach (GameObject g in new[] { addSound, voice, damage }) LinkAudio(g);
+
+		top("Player", new[] { typeof(PlayerManager) });
+		top("Monster", new[] { typeof(MobManager) });
+		top("HouseAnimation", new[] { typeof(ProbHouseMain) });
+		top("RushHouseAnimation", new[] { typeof(RushProbHouseMain) });
+		for (int i = 1; i <= 6; i++)
+		{
+			GameObject house = top("HouseObject" + i, new Type[0]);
+			house.tag = "House" + i;
+			Make("House" + i, house.transform, typeof(HouseProcess));
+		}
+
+		Engine.Activate(roots.ToArray());
+	}
+
+	// An audioSource field left empty takes the AudioSource of its own object.
+	static void LinkAudio(GameObject go)
+	{
+		foreach (MonoBehaviour mb in go.GetComponents<MonoBehaviour>())
+		{
+			System.Reflection.FieldInfo f = mb.GetType().GetField("audioSource");
+			if (f != null && f.GetValue(mb) == null) f.SetValue(mb, go.GetComponent<AudioSource>());
+		}
+	}
+}

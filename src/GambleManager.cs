@@ -1,0 +1,54 @@
+using UnityEngine;
+
+/// <summary>
+/// Gamble boxes and keys, on "MainRoot". OwnedBox holds the boxes kept in the account and
+/// TempOwnedBox the copy a match adds to; a slot is 0 empty, 1 normal or 2 rare.
+/// </summary>
+public class GambleManager : MonoBehaviour
+{
+	public int MaxGambleBoxCount = 6;
+
+	[HideInInspector] public int[] OwnedBox = new int[6];
+	[HideInInspector] public int[] TempOwnedBox = new int[6];
+	[HideInInspector] public int nOwnedBox;
+
+	[HideInInspector] public uint KeyQuantity;
+	[HideInInspector] public uint TotalRewardGold;
+	[HideInInspector] public uint TotalRewardCash;
+	[HideInInspector] public uint UsedKeyCount;
+
+	/// <summary>
+	/// Drop table walked one slot per kill; the mobs wrap nGambleArrayPos at 100. A slot above 0
+	/// drops a box.
+	/// </summary>
+	[HideInInspector] public int[] ProbGambleBoxDropArray = new int[100];
+	[HideInInspector] public int nGambleArrayPos;
+
+	// The reward of the box being opened
+	[HideInInspector] public uint CurrentRewardGold;
+	[HideInInspector] public uint CurrentRewardCash;
+	[HideInInspector] public bool bOpenBox;
+
+	/// <summary>
+	/// 1 asks for a rare box, anything else a normal one.
+	/// </summary>
+	public int GetBoxType()
+	{
+		return 0;
+	}
+
+	/// <summary>
+	/// Picks the reward of box nBox; true for gold, false for cash.
+	/// </summary>
+	public bool GetRewardData(int nBox)
+	{
+		return true;
+	}
+
+	/// <summary>
+	/// Commits the reward picked by GetRewardData.
+	/// </summary>
+	public void SetRewardData()
+	{
+	}
+}
