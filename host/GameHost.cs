@@ -16,13 +16,14 @@ public class GameHost
 	{
 		this.output = output;
 		Engine.Log = line => output.WriteLine(line);
+		Engine.RegisterScene("OpeningScene", BuildOpeningScene);
 		Engine.RegisterScene("MainScene", BuildMainScene);
 	}
 
-	// Builds the first scene and runs its first second.
-	public void Start()
+	// Builds the first scene (the opening, as the game starts; tests may start at the main scene) and runs its first second.
+	public void Start(string scene = "OpeningScene")
 	{
-		Engine.LoadScene("MainScene");
+		Engine.LoadScene(scene);
 		Run(1f);
 	}
 
@@ -129,6 +130,61 @@ public class GameHost
 		else go.transform.parent = parent;
 		foreach (Type t in components) LoadData(go.AddComponent(t));
 		return go;
+	}
+
+	// The opening scene: the walk to the house; a tap or the walk inside shows the logo and loads the main scene.
+	public static void BuildOpeningScene()
+	{
+		List<GameObject> roots = new List<GameObject>();
+		Func<string, Type[], GameObject> top = (name, comps) => { GameObject g = Make(name, null, comps); roots.Add(g); return g; };
+
+		GameObject cam = top("Player_CamMove", new[] { typeof(Animation), typeof(OpeningPlayer) });
+		OpeningPlayer player = cam.GetComponent<OpeningPlayer>();
+		player.AnimationComponent = cam.GetComponent<Animation>();
+		player.IdleClip = Clip(player.AnimationComponent, "CamIdle", 2f, WrapMode.Loop);
+		player.OpenDoorClip = Clip(player.AnimationComponent, "CamOpenDoor", 2f, WrapMode.Once);
+
+		GameObject loading = top("LoadingObject", new[] { typeof(OpeningLoading) });
+		UISprite logo = Make("LogoSprite", loading.transform, typeof(UISprite)).GetComponent<UISprite>();
+		logo.spriteName = "Logo";
+		logo.enabled = false;
+		loading.GetComponent<OpeningLoading>().LogoSprite = logo;
+		top("TabSprite", new[] { typeof(UISprite) }).GetComponent<UISprite>().spriteName = "Tab";
+		top("BlackSprite", new[] { typeof(UISprite) }).GetComponent<UISprite>().spriteName = "Black";
+
+		top("BreathSound", new[] { typeof(AudioSource), typeof(OpeningBreathSound) }).GetComponent<OpeningBreathSound>().BreathSoundClip = new AudioClip { name = "Breath" };
+		top("CrowWingSound", new[] { typeof(AudioSource), typeof(CrowWingSound) }).GetComponent<CrowWingSound>().CrowSoundClip = new AudioClip { name = "CrowWing" };
+		top("HouseObject", new Type[0]).transform.position = new Vector3(0, 0, 18);
+
+		GameObject crowObj = top("Crow", new[] { typeof(Animation), typeof(AudioSource), typeof(OpeningCrow) });
+		OpeningCrow crow = crowObj.GetComponent<OpeningCrow>();
+		crow.AnimationComponent = crowObj.GetComponent<Animation>();
+		crow.IdleClip = Clip(crow.AnimationComponent, "CrowIdle", 3f, WrapMode.Once);
+		crow.IdleClip.events.Add(new AnimationEvent { time = 1.5f, functionName = "CrowSoundEvent" });
+		crow.CrowClip = new AudioClip { name = "Crow" };
+
+		GameObject grass = top("Grass", new[] { typeof(Animation), typeof(OpeningGrass) });
+		OpeningGrass grassScript = grass.GetComponent<OpeningGrass>();
+		grassScript.AnimationComponent = grass.GetComponent<Animation>();
+		grassScript.IdleClip = new[] { Clip(grassScript.AnimationComponent, "GrassIdle1", 2f, WrapMode.Loop), Clip(grassScript.AnimationComponent, "GrassIdle2", 2f, WrapMode.Loop) };
+		GameObject grass2 = top("Grass2", new[] { typeof(Animation), typeof(OpeningGrassAnimation) });
+		OpeningGrassAnimation grass2Script = grass2.GetComponent<OpeningGrassAnimation>();
+		grass2Script.AnimationComponent = grass2.GetComponent<Animation>();
+		grass2Script.IdleClip = new[] { Clip(grass2Script.AnimationComponent, "GrassIdle1", 2f, WrapMode.Loop), Clip(grass2Script.AnimationComponent, "GrassIdle2", 2f, WrapMode.Loop) };
+
+		GameObject character = top("OpeningCharacter", new[] { typeof(AudioSource), typeof(OpeningCharacter) });
+		character.GetComponent<OpeningCharacter>().StartClip = new AudioClip { name = "OpeningStart" };
+		character.transform.position = new Vector3(0, 0, 6);
+
+		foreach (GameObject g in roots) LinkAudio(g);
+		Engine.Activate(roots.ToArray());
+	}
+
+	static AnimationClip Clip(Animation anim, string name, float length, WrapMode mode)
+	{
+		AnimationClip clip = new AnimationClip(name) { length = length, wrapMode = mode };
+		anim.clips.Add(clip);
+		return clip;
 	}
 
 	// The main scene: the objects the scripts find by name, with their components and inspector references.

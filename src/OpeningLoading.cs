@@ -15,4 +15,23 @@ public class OpeningLoading : MonoBehaviour
 	/// Set by OpeningCharacter when the logo and loading should show.
 	/// </summary>
 	[HideInInspector] public bool bLogoImage;
+
+	public UISprite		LogoSprite;
+
+	private bool		bLoadLevel;
+
+	// Update is called once per frame
+	void Update () 
+	{
+		// The logo has had a frame on screen: the main scene is loaded.
+		if( bLoadLevel )
+		{
+			Application.LoadLevel("MainScene");
+		}
+		else if( bLogoImage )
+		{
+			bLoadLevel			= true;
+			LogoSprite.enabled	= true;
+		}
+	}
 }

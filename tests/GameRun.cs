@@ -12,8 +12,8 @@ public class GameRun : IDisposable
 	public readonly StringWriter Output = new StringWriter();
 	public readonly GameHost Host;
 
-	// Starts the game; online when the test sets GAME_DB (see Db), offline otherwise.
-	public GameRun(bool online = false, string device = null, string dataPath = null)
+	// Starts the game at the main scene (or the scene given); online when the test sets GAME_DB (see Db), offline otherwise.
+	public GameRun(bool online = false, string device = null, string dataPath = null, string scene = "MainScene")
 	{
 		DataPath = dataPath ?? Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
 		Environment.SetEnvironmentVariable("GAME_DATA_PATH", DataPath);
@@ -21,7 +21,7 @@ public class GameRun : IDisposable
 		Environment.SetEnvironmentVariable("GAME_DB", online ? Db.ConnectionString : null);
 		Engine.Reset();
 		Host = new GameHost(Output);
-		Host.Start();
+		Host.Start(scene);
 	}
 
 	public MainRoot Root { get { return Get<MainRoot>("MainRoot"); } }
