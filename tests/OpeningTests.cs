@@ -34,6 +34,8 @@ public class OpeningTests
 			OpeningLoading loading = GameRun.Get<OpeningLoading>("LoadingObject");
 			OpeningCharacter character = GameRun.Get<OpeningCharacter>("OpeningCharacter");
 			Assert.True(loading.bLoadCancel);
+			Assert.Null(GameObject.Find("Crow"));
+			Assert.Equal("CrowWing", GameRun.Get<AudioSource>("CrowWingSound").clip.name);
 
 			run.Host.Command("tap 400 240");
 			run.Wait(5f);
