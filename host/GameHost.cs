@@ -41,7 +41,7 @@ public class GameHost
 		GameObject root = GameObject.Find("MainRoot");
 		if (root == null) return;
 		string scene = root.GetComponent<MainRoot>().MainSceneEventReason.ToString();
-		if (scene != lastScene) { lastScene = scene; output.WriteLine("screen: " + scene); }
+		if (scene != lastScene && scene != "None") { lastScene = scene; output.WriteLine("screen: " + scene); }
 	}
 
 	// One typed command; false when the program should end.

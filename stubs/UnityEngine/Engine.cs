@@ -69,7 +69,7 @@ namespace UnityEngine
 			foreach (MonoBehaviour mb in live)
 				if (Runs(mb) && mb.started) Messages.Call(mb, "Update", null);
 
-			foreach (Coroutine co in coroutines.ToArray()) co.Step();
+			foreach (Coroutine co in coroutines.ToArray()) if (co.startFrame != Time.frameCount) co.Step();
 			coroutines.RemoveAll(c => c.done);
 
 			foreach (GameObject go in SceneObjects())
@@ -189,6 +189,8 @@ namespace UnityEngine
 		object waitOn;
 		float resumeAt;
 		internal bool done;
+
+		internal readonly int startFrame = Time.frameCount;
 
 		internal Coroutine(MonoBehaviour owner, IEnumerator routine) { this.owner = owner; stack.Push(routine); }
 
