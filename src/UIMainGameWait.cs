@@ -580,6 +580,11 @@ public class UIMainGameWait : MonoBehaviour
 					// help event off
 					MainRootScript.LevelDesign[ MainRootScript.nCurrentLevel ].ShowHelpEvent = false;
 					
+					GameObject tmp = GameObject.Find( "Player" );
+					PlayerManager PlayScript = tmp.GetComponent< PlayerManager >();
+
+					PlayScript.CharacterWaitAniPlay();
+
 					this.bStartTimer = true;
 				
 				} // if( MainRootScript.LevelDesign[ MainRootScript.nCurrentLevel ].HelpTextureName.Length == 0 )
