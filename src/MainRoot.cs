@@ -252,6 +252,12 @@ public class MainRoot : MonoBehaviour
         currentActivity.Call( "SetPhoneNumber" );
     }
 
+    // The Java side answers SetPhoneNumber by sending the phone number to this object.
+    public void SetUserNumber( string strNumber )
+    {
+        UserNumber              = strNumber;
+    }
+
     private void StartTStoreIAP()
     {
         APP_ID = "YOUR_TSTORE_APP_ID";
@@ -1345,9 +1351,12 @@ public class MainRoot : MonoBehaviour
 
     public void OnActiveSceneEventChanged(SceneEventChangeReason reason)
     {
-        // This overwrites the previous scene saved by OpenPopupWindow with the current scene,
-        // which is the same value outside popups.
-        PrevMainSceneEventReason = MainSceneEventReason;
+        // A popup is never saved as the previous scene, so a popup opened over a popup keeps the
+        // scene that OpenPopupWindow saved.
+        if( MainSceneEventReason != SceneEventChangeReason.PopupEventScene )
+        {
+            PrevMainSceneEventReason = MainSceneEventReason;
+        }
         MainSceneEventReason = reason;
 
         if (ActiveSceneEventChanged != null)

@@ -62,6 +62,10 @@ public class UIReconnect : MonoBehaviour
 		// Is not connect reset to the first global database table access by calling
 		if(MainRootScript.ConnectDatabase == false) {
 			MainRootScript.ConnectDatabaseGameInfo();
+			// Still offline: the popup comes back with its buttons, as for a failed query.
+			if(MainRootScript.ConnectDatabase == false) {
+				MainRootScript.OpenPopupWindow();
+			}
 		}
 		else {			
 			// Inquiry to re-connect query

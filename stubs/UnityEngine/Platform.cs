@@ -61,7 +61,9 @@ namespace UnityEngine
 		public static void Vibrate() { VibrateCount++; }
 	}
 
-	// The phone's Java side: every call is recorded in Calls and does nothing else.
+	// The phone's Java side: every call is recorded in Calls and does nothing else, except SetPhoneNumber, which
+	// answers at once as the Java side does through UnitySendMessage: the phone's number (the GAME_PHONE_NUMBER
+	// setting; none when unset) goes to MainRoot's SetUserNumber.
 	public class AndroidJavaObject
 	{
 		public static readonly List<string> Calls = new List<string>();
@@ -69,7 +71,14 @@ namespace UnityEngine
 
 		public AndroidJavaObject(string className, params object[] args) { this.className = className; }
 
-		public void Call(string methodName, params object[] args) { Calls.Add(methodName); }
+		public void Call(string methodName, params object[] args)
+		{
+			Calls.Add(methodName);
+			string number = Environment.GetEnvironmentVariable("GAME_PHONE_NUMBER");
+			if (methodName != "SetPhoneNumber" || string.IsNullOrEmpty(number)) return;
+			GameObject root = GameObject.Find("MainRoot");
+			if (root != null) root.SendMessage("SetUserNumber", number, SendMessageOptions.DontRequireReceiver);
+		}
 		public T Call<T>(string methodName, params object[] args) { Calls.Add(methodName); return default(T); }
 		public void CallStatic(string methodName, params object[] args) { Calls.Add(methodName); }
 
