@@ -74,6 +74,11 @@ public class UIMenu : MonoBehaviour
 	private DRAVINIA_UIManager		UIManagerScript;
 
 	private ClickEvent			enClickEvent;
+	/// <summary>
+	/// The game scene the menu was opened from. A reconnect popup opened over the menu saves the menu
+	/// as MainRoot's previous scene, so resume cannot use that.
+	/// </summary>
+	private MainRoot.SceneEventChangeReason	enReturnSceneReason;
 	private ObjectAniEvent		enAniEvent;
 	/// <summary>
 	/// Last state that SetAniEvent has set up. When it differs from enAniEvent, the start values
@@ -213,9 +218,9 @@ public class UIMenu : MonoBehaviour
 		case ClickEvent.None:
 			break;
 		case ClickEvent.ReturnGame:
-			// Resume goes back to the scene reason stored before the pause, not to a fixed scene.
+			// Resume goes back to the scene the menu was opened from, not to a fixed scene.
 			UIManagerScript.ShowMainGame();
-			MainRootScript.OnActiveSceneEventChanged( MainRootScript.PrevMainSceneEventReason );
+			MainRootScript.OnActiveSceneEventChanged( enReturnSceneReason );
 			return true;
 		case ClickEvent.ReturnStage:
 			// Both exits release the game and restart the GUI music before the scene switch. The
@@ -1006,6 +1011,7 @@ public class UIMenu : MonoBehaviour
 	/// </summary>
 	public void SetMenuPage()
 	{
+		enReturnSceneReason = MainRootScript.PrevMainSceneEventReason;
 		itemDataScript.ReleaseGameItemQuery();
 
 		enAniEvent	= ObjectAniEvent.ObjectAniBackground;
