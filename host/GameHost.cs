@@ -113,6 +113,24 @@ public class GameHost
 	{
 		output.WriteLine("screen: " + lastScene);
 		foreach (string line in Screen()) output.WriteLine("  " + line);
+		foreach (string line in Targets()) output.WriteLine("  " + line);
+	}
+
+	// What a tap can hit in the game view: mobs and boxes with an enabled collider, at their screen point.
+	public List<string> Targets()
+	{
+		List<string> lines = new List<string>();
+		Camera cam = Camera.main;
+		if (cam == null) return lines;
+		foreach (GameObject go in Engine.Objects)
+		{
+			BoxCollider box = go.GetComponent<BoxCollider>();
+			if (!go.activeInHierarchy || go.tag.IndexOf("Mob") < 0 || box == null || !box.enabled) continue;
+			Vector3 p = cam.WorldToScreenPoint(go.transform.TransformPoint(box.center));
+			bool seen = p.z > 0 && p.x >= 0 && p.x <= UnityEngine.Screen.width && p.y >= 0 && p.y <= UnityEngine.Screen.height;
+			lines.Add("target " + go.name + " (" + go.tag + "): " + (seen ? (int)p.x + " " + (int)p.y : "out of view, turn"));
+		}
+		return lines;
 	}
 
 	// Data of a component, as its inspector holds it: Assets/Data/<component type>.json.
@@ -140,6 +158,9 @@ public class GameHost
 		GameObject gameCamera = top("Main Camera", new[] { typeof(Camera), typeof(Skybox) });
 		gameCamera.tag = "MainCamera";
 		GameObject uiCamera = top("Camera", new[] { typeof(Camera) });
+		// The interface camera and the screens placed at it stand apart from the game world, so the game camera's
+		// rays never meet a widget's collider.
+		uiCamera.transform.position = new Vector3(0f, 0f, -1000f);
 		GameObject light = top("CenterLight", new[] { typeof(Light) });
 		GameObject tile = top("TilePlane", new[] { typeof(MeshRenderer) });
 		top("PreLoadingObject", new Type[0]);
@@ -148,6 +169,12 @@ public class GameHost
 
 		GameObject root = top("MainRoot", new[] { typeof(AudioSource), typeof(MySQLWrapper), typeof(SqlTableEditor), typeof(GameOptionManager),
 			typeof(GambleManager), typeof(TutorialManager), typeof(CameraAroundRotate), typeof(MainRoot) });
+		// The game camera turns with MainRoot (CameraAroundRotate), behind and above the player at the origin.
+		gameCamera.transform.parent = root.transform;
+		gameCamera.transform.localPosition = new Vector3(0f, 2f, -2.5f);
+		gameCamera.transform.localRotation = Quaternion.Euler(5f, 0f, 0f);
+		// The ground: a tap that meets no mob still swings.
+		tile.AddComponent<BoxCollider>().size = new Vector3(60f, 0.1f, 60f);
 		MainRoot main = root.GetComponent<MainRoot>();
 		main.MainCamera = gameCamera.GetComponent<Camera>();
 		main.audioSource = root.GetComponent<AudioSource>();
@@ -193,17 +220,43 @@ public class GameHost
 		foreach (GameObject g in new[] { addSound, voice, damage }) LinkAudio(g);
 
 		top("Player", new[] { typeof(PlayerManager) });
-		top("Monster", new[] { typeof(MobManager) });
+		GameObject monster = top("Monster", new[] { typeof(MobManager) });
 		top("HouseAnimation", new[] { typeof(ProbHouseMain) });
 		top("RushHouseAnimation", new[] { typeof(RushProbHouseMain) });
+		// Six houses on an arc around the player, 20 degrees apart, so each of the camera's four stops (0 to 60
+		// degrees) faces three. A mob comes out at MobObjectN before its door; rush mobs come from RushMobObjectN,
+		// spread in front of the unturned camera. A spawn point's tag is three letters and the house number.
 		for (int i = 1; i <= 6; i++)
 		{
+			float angle = -20f + 20f * (i - 1);
 			GameObject house = top("HouseObject" + i, new Type[0]);
 			house.tag = "House" + i;
-			Make("House" + i, house.transform, typeof(HouseProcess));
+			Place(house, angle, 13.5f);
+			GameObject door = Make("House" + i, house.transform, typeof(Animation), typeof(HouseProcess));
+			HouseProcess process = door.GetComponent<HouseProcess>();
+			process.AnimationComponent = door.GetComponent<Animation>();
+			process.OpenClip = new AnimationClip("DoorOpen") { length = 1f };
+			process.CloseClip = new AnimationClip("DoorClose") { length = 1f };
+			process.AnimationComponent.clips.Add(process.OpenClip);
+			process.AnimationComponent.clips.Add(process.CloseClip);
+
+			GameObject spawn = Make("MobObject" + i, monster.transform);
+			spawn.tag = "Mob" + i;
+			Place(spawn, angle, 12f);
+			GameObject rush = Make("RushMobObject" + i, monster.transform);
+			rush.tag = "Mob" + i;
+			Place(rush, -25f + 10f * (i - 1), 14f);
 		}
 
 		Engine.Activate(roots.ToArray());
+	}
+
+	// Stands the object on the ground at the given distance and bearing (degrees from +z) from the origin, facing it.
+	static void Place(GameObject go, float angle, float distance)
+	{
+		float a = angle * Mathf.Deg2Rad;
+		go.transform.position = new Vector3(Mathf.Sin(a) * distance, 0f, Mathf.Cos(a) * distance);
+		go.transform.rotation = Quaternion.Euler(0f, angle + 180f, 0f);
 	}
 
 	// An audioSource field left empty takes the AudioSource of its own object.

@@ -24,16 +24,52 @@ public class GambleManager : MonoBehaviour
 	[HideInInspector] public int[] ProbGambleBoxDropArray = new int[100];
 	[HideInInspector] public int nGambleArrayPos;
 
+	// Boxes in every 100 kills, and the percent of boxes that ask to be rare
+	public int GambleBoxDropCount = 10;
+	public int RareGambleBoxRate = 20;
+
 	// The reward of the box being opened
 	[HideInInspector] public uint CurrentRewardGold;
 	[HideInInspector] public uint CurrentRewardCash;
 	[HideInInspector] public bool bOpenBox;
 
+	void Start()
+	{
+		SetGambleBoxDropArray();
+	}
+
 	/// <summary>
-	/// 1 asks for a rare box, anything else a normal one.
+	/// Marks GambleBoxDropCount distinct slots of the 100-slot table, so every 100 kills in a row
+	/// drop that many boxes, and starts the walk at a random slot.
+	/// </summary>
+	private void SetGambleBoxDropArray()
+	{
+		for(int i = 0; i < ProbGambleBoxDropArray.Length; i++)
+		{
+			ProbGambleBoxDropArray[i] = 0;
+		}
+
+		for(int i = 0; i < GambleBoxDropCount && i < ProbGambleBoxDropArray.Length; i++)
+		{
+			int nSlot = Random.Range(0, ProbGambleBoxDropArray.Length);
+			while(ProbGambleBoxDropArray[nSlot] > 0)
+			{
+				nSlot = Random.Range(0, ProbGambleBoxDropArray.Length);
+			}
+			ProbGambleBoxDropArray[nSlot] = 1;
+		}
+
+		nGambleArrayPos = Random.Range(0, ProbGambleBoxDropArray.Length);
+	}
+
+	/// <summary>
+	/// 1 asks for a rare box, anything else a normal one; RareGambleBoxRate percent ask for rare.
 	/// </summary>
 	public int GetBoxType()
 	{
+		if(Random.Range(0, 100) < RareGambleBoxRate)
+			return 1;
+
 		return 0;
 	}
 

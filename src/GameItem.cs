@@ -87,12 +87,14 @@ public class GameItemDataScript : MonoBehaviour
 
 	/// <summary>
 	/// Awake runs before Start. This replaces the default zeros, which would otherwise read as item
-	/// 0 equipped.
+	/// 0 equipped, or as a grenade used up and to be cleared.
 	/// </summary>
 	void Awake()
 	{
 		SelectedGameItem [0] = -1;
 		SelectedGameItem [1] = -1;
+		ReleaseGameItem [0] = -1;
+		ReleaseGameItem [1] = -1;
 	}
 
 	public float GetWeaponDamage(int nCharac, int nWeaponID)
@@ -141,7 +143,8 @@ public class GameItemDataScript : MonoBehaviour
 
 	/// <summary>
 	/// Builds one UPDATE that zeroes the quantity columns for both release indices, limited to the
-	/// current user. A failed update opens the popup window.
+	/// current user. A failed update opens the popup window. Nothing is sent when neither slot names
+	/// a column.
 	/// </summary>
 	public void ReleaseGameItemQuery()
 	{
@@ -174,8 +177,8 @@ public class GameItemDataScript : MonoBehaviour
 			break;
 		}
 
-		// The separator is added only when the first slot named a column.
-		if(ReleaseGameItem[0] >= 0)
+		// The separator is added only when both slots name a column.
+		if(ReleaseGameItem[0] >= 0 && ReleaseGameItem[1] >= 0)
 			strFind += ", ";
 
 		switch(ReleaseGameItem[1])
@@ -207,6 +210,10 @@ public class GameItemDataScript : MonoBehaviour
 		// fails.
 		ReleaseGameItem[0] = -1;
 		ReleaseGameItem[1] = -1;
+
+		// With no item used up there is nothing to write.
+		if(strFind == " SET ")
+			return;
 
 		strTemp += strFind;
 		strTemp += " WHERE SkillItemTableInfo.UserID=" + MainRootScript.UserID;
