@@ -161,4 +161,281 @@ public class GameTests
 			Assert.Equal("timeover_failed", GameObject.Find("FailedSprite").GetComponent<UISprite>().spriteName);
 		}
 	}
+
+	[Fact]
+	public void HittingACivilianHurtsThePlayerAndCountsNoKill()
+	{
+		using (GameRun run = Play(l => l.NPCManPrefabName = new[] { "NPCMan" }))
+		{
+			GameRun.Get<ProbHouseMain>("HouseAnimation").ManRate = 100;
+			ManAnimation man = Next<ManAnimation>(run);
+			Tap(run, man);
+			Assert.Equal(90f, run.Root.CurrentCharacterHP);
+			Assert.Equal("right_b", GameObject.Find("LeftButtonSprite").GetComponent<UISprite>().spriteName);
+			Assert.Equal(5, run.Root.LevelMonsterCount);
+			Assert.Equal(0u, run.Root.CurrentLevelRewardGold);
+			run.Wait(1.5f);
+			Assert.True(man == null);
+		}
+	}
+
+	[Fact]
+	public void APoisonZombieThrowsPoisonAtThePlayer()
+	{
+		using (GameRun run = Play(l => l.MobPrefabName = new[] { "PoisonZombie" }))
+		{
+			Next<MobAnimation>(run);
+			for (int i = 0; i < 60 && run.Root.CurrentCharacterHP == 100f; i++) run.Wait(0.25f);
+			Assert.Equal(92f, run.Root.CurrentCharacterHP);
+			Assert.True(GameObject.Find("DamagePoisonSprite").GetComponent<UISprite>().enabled);
+		}
+	}
+
+	// Equips the skill item in slot 1 with one charge and the given effect, and clicks the slot.
+	static void UseItem(GameRun run, int item, Action<GameItemInfomationData> effect)
+	{
+		GameItemDataScript items = GameRun.Get<GameItemDataScript>("DataScriptObject");
+		GameItemInfomationData data = items.SkillItemInfomation[item];
+		data.Damage = data.StopTimer = data.AttackSpeedValue = 0;
+		data.PurgeActive = false;
+		data.HealthPosionRate = 0;
+		effect(data);
+		data.bActive = true;
+		data.nCount = 1;
+		items.SelectedGameItem[0] = item;
+		run.Click("MainItemSlot1Sprite");
+		Assert.Equal(item, items.ReleaseGameItem[0]);
+		Assert.Equal(-1, items.SelectedGameItem[0]);
+		Assert.Equal("item_off", GameObject.Find("MainItemSlot1Sprite").GetComponent<UISprite>().spriteName);
+	}
+
+	[Fact]
+	public void TheGrenadeKillsEveryZombieOnTheField()
+	{
+		using (GameRun run = Play())
+		{
+			run.Wait(3f);
+			int zombies = Alive<MobAnimation>().Length;
+			Assert.True(zombies >= 2);
+			UseItem(run, 0, i => i.Damage = 100);
+			run.Wait(1f);
+			Assert.Empty(Alive<MobAnimation>());
+			Assert.Equal(5 - zombies, run.Root.LevelMonsterCount);
+			Assert.Equal(150u * (uint)zombies, run.Root.CurrentGameTotalScore);
+		}
+	}
+
+	[Fact]
+	public void TheStopwatchStopsTheMonstersAndTheClock()
+	{
+		using (GameRun run = Play())
+		{
+			MobAnimation zombie = Next<MobAnimation>(run);
+			UseItem(run, 1, i => i.StopTimer = 3);
+			run.Wait(0.5f);
+			Vector3 at = zombie.transform.position;
+			float clock = run.Root.fMainGameTimer;
+			run.Wait(1.5f);
+			Assert.Equal(at, zombie.transform.position);
+			Assert.Equal(clock, run.Root.fMainGameTimer);
+			Assert.NotNull(GameObject.Find("STATUS_Sleep(Clone)"));
+			run.Wait(2f);
+			Assert.NotEqual(at, zombie.transform.position);
+			Assert.True(run.Root.fMainGameTimer < clock);
+			Assert.Null(GameObject.Find("STATUS_Sleep(Clone)"));
+		}
+	}
+
+	[Fact]
+	public void ThePurgeClearsDebuffsBehindAShield()
+	{
+		using (GameRun run = Play(l => l.NPCManPrefabName = new[] { "NPCMan" }))
+		{
+			GameRun.Get<ProbHouseMain>("HouseAnimation").ManRate = 100;
+			Tap(run, Next<ManAnimation>(run));
+			Assert.Equal("right_b", GameObject.Find("LeftButtonSprite").GetComponent<UISprite>().spriteName);
+			UseItem(run, 2, i => i.PurgeActive = true);
+			Assert.Equal("left_b", GameObject.Find("LeftButtonSprite").GetComponent<UISprite>().spriteName);
+			Assert.NotNull(GameObject.Find("STATUS_Shield(Clone)"));
+		}
+	}
+
+	[Fact]
+	public void TheSpeedUpQuickensTheSwingsForAWhile()
+	{
+		using (GameRun run = Play())
+		{
+			PlayerAnimation hero = GameObject.Find("Player").GetComponentInChildren<PlayerAnimation>();
+			UseItem(run, 3, i => i.AttackSpeedValue = 1.5f);
+			Assert.Equal(1.5f, hero.AnimationComponent["ATK_F_L"].speed);
+			Assert.NotNull(GameObject.Find("STATUS_AttackSpeed(Clone)"));
+			run.Wait(15f);
+			Assert.Equal(1f, hero.AnimationComponent["ATK_F_L"].speed);
+		}
+	}
+
+	[Fact]
+	public void APotionHealsAShareOfTheMaximum()
+	{
+		using (GameRun run = Play())
+		{
+			run.Root.CurrentCharacterHP = 40f;
+			UseItem(run, 5, i => i.HealthPosionRate = 50);
+			Assert.Equal(90f, run.Root.CurrentCharacterHP);
+			Assert.Equal("item_off", GameObject.Find("MainItemSlot1Sprite").GetComponent<UISprite>().spriteName);
+			run.Root.CurrentCharacterHP = 80f;
+			UseItem(run, 6, i => i.HealthPosionRate = 100);
+			Assert.Equal(100f, run.Root.CurrentCharacterHP);
+		}
+	}
+
+	[Fact]
+	public void AKilledZombieMayDropABoxThatATapCollects()
+	{
+		using (GameRun run = Play(l => l.AllGambleBoxDropCount = 1))
+		{
+			GambleManager gamble = GameRun.Get<GambleManager>("MainRoot");
+			for (int i = 0; i < 100; i++) gamble.ProbGambleBoxDropArray[i] = 1;
+			gamble.RareGambleBoxRate = 0;
+			Kill(run, Next<MobAnimation>(run));
+			GambleBoxAnimation box = Next<GambleBoxAnimation>(run);
+			run.Wait(1f);
+			Tap(run, box);
+			Assert.True(box == null);
+			Assert.Equal(1, gamble.TempOwnedBox[0]);
+			Assert.Equal(1, gamble.nOwnedBox);
+			Kill(run, Next<MobAnimation>(run));
+			Assert.Empty(Alive<GambleBoxAnimation>());
+		}
+	}
+
+	static void Boss(LevelDesignData l, float runAway)
+	{
+		l.BossMonster = true;
+		l.BossMobPrefabName = "BossZombie";
+		l.BossMonsterHP = 100;
+		l.BossMonsterRunAwayDamage = runAway;
+		l.TimeAttackTimer = 120;
+	}
+
+	// Taps the boss until it cries and calls its minions.
+	static BossMobAnimation MakeTheBossCry(GameRun run)
+	{
+		BossMobAnimation boss = Next<BossMobAnimation>(run);
+		ProbHouseMain houses = GameRun.Get<ProbHouseMain>("HouseAnimation");
+		for (int i = 0; i < 12 && !houses.CheckBossLevelMonster(); i++) Tap(run, boss);
+		Assert.True(houses.CheckBossLevelMonster());
+		Assert.Equal(100f, run.Root.fCurrentBossMonsterHP);
+		return boss;
+	}
+
+	[Fact]
+	public void TheBossCallsMinionsAndItsDeathWinsTheLevel()
+	{
+		using (GameRun run = Play(l => Boss(l, 1000)))
+		{
+			Assert.True(GameObject.Find("MainBossFontSprite").GetComponent<UISprite>().enabled);
+			Assert.Equal("hp_boss_bar", GameObject.Find("MainMonsterSprite").GetComponent<UISprite>().spriteName);
+			BossMobAnimation boss = MakeTheBossCry(run);
+			run.Wait(1.5f);
+			Assert.NotEmpty(Alive<MobAnimation>());
+			Tap(run, boss);
+			Assert.Equal(80f, run.Root.fCurrentBossMonsterHP);
+			Assert.Equal(202f * 0.8f, GameObject.Find("MainMonsterSprite").transform.localScale.x, 2);
+			for (int i = 0; i < 4; i++) Tap(run, boss);
+			Assert.Equal(0f, run.Root.fCurrentBossMonsterHP);
+			Assert.True(boss.AnimationComponent.IsPlaying("Die"));
+			run.Wait(2f);
+			Assert.Equal(MainRoot.SceneEventChangeReason.SuccessScene, run.Root.MainSceneEventReason);
+			Assert.Empty(Alive<MobAnimation>());
+		}
+	}
+
+	[Fact]
+	public void AHurtBossRunsAwayAndComesBack()
+	{
+		using (GameRun run = Play(l => Boss(l, 30)))
+		{
+			BossMobAnimation boss = MakeTheBossCry(run);
+			Tap(run, boss);
+			Tap(run, boss);
+			Assert.Equal(60f, run.Root.fCurrentBossMonsterHP);
+			Assert.True(boss.AnimationComponent.IsPlaying("Run"));
+			run.Wait(1f);
+			Assert.True(boss == null);
+			BossMobAnimation back = Next<BossMobAnimation>(run);
+			Assert.Equal(60f, run.Root.fCurrentBossMonsterHP);
+			Assert.Equal(MainRoot.SceneEventChangeReason.MainGameScene, run.Root.MainSceneEventReason);
+		}
+	}
+
+	// Online, a zombie killed for 10 gold with the one grenade of slot 1 thrown, then the clock runs out.
+	static GameRun Fail()
+	{
+		GameRun run = Play(l => l.TimeAttackTimer = 8, online: true);
+		Db.Scalar("UPDATE SkillItemTableInfo SET GrenadeQuantity=1, StopWatchQuantity=2 WHERE UserID=@p0", run.Root.UserID);
+		run.Wait(2f);
+		UseItem(run, 0, i => i.Damage = 30);
+		run.Wait(1f);
+		for (int i = 0; i < 40 && run.Root.MainSceneEventReason == MainRoot.SceneEventChangeReason.MainGameScene; i++) run.Wait(0.25f);
+		Assert.Equal(MainRoot.SceneEventChangeReason.FailedScene, run.Root.MainSceneEventReason);
+		return run;
+	}
+
+	[Fact]
+	public void TheFailedScreenCountsTheRewardAndWritesGoldAndSpentItems()
+	{
+		using (GameRun run = Fail())
+		{
+			uint reward = run.Root.CurrentLevelRewardGold;
+			Assert.True(reward >= 10);
+			Assert.Equal(22000u + reward, run.Root.TotalGold);
+			Assert.Equal(22000L + reward, Convert.ToInt64(Db.Scalar("SELECT TotalGold FROM BaseTableInfo WHERE UserID=@p0", run.Root.UserID)));
+			Assert.Equal(0L, Convert.ToInt64(Db.Scalar("SELECT GrenadeQuantity FROM SkillItemTableInfo WHERE UserID=@p0", run.Root.UserID)));
+			Assert.Equal(2L, Convert.ToInt64(Db.Scalar("SELECT StopWatchQuantity FROM SkillItemTableInfo WHERE UserID=@p0", run.Root.UserID)));
+			run.Wait(1f);
+			Assert.Equal(reward.ToString(), GameObject.Find("FailedRewardGoldLabel").GetComponent<UILabel>().text);
+			Assert.False(GameObject.Find("LeftButtonSprite").GetComponent<UISprite>().enabled);
+		}
+	}
+
+	[Theory]
+	[InlineData("FailedReturnAgainSprite", MainRoot.SceneEventChangeReason.MainGameScene)]
+	[InlineData("FailedReturnLevelSprite", MainRoot.SceneEventChangeReason.LevelSelectScene)]
+	[InlineData("FailedReturnShopSprite", MainRoot.SceneEventChangeReason.MainSelectScene)]
+	public void TheFailedScreenButtons(string button, MainRoot.SceneEventChangeReason scene)
+	{
+		using (GameRun run = Fail())
+		{
+			run.Wait(1.5f);
+			run.Click(button);
+			run.Wait(1.5f);
+			Assert.Equal(scene, run.Root.MainSceneEventReason);
+			Assert.Null(GameObject.Find("FailedSprite"));
+			Assert.Equal(button == "FailedReturnShopSprite", GameObject.Find("Player").GetComponentInChildren<PlayerAnimation>() == null);
+			if (scene == MainRoot.SceneEventChangeReason.MainGameScene)
+			{
+				run.Wait(5f);
+				Assert.Equal(MainRoot.MainGameEventChangeReason.StartGame, run.Root.MainGameEventReason);
+				Assert.InRange(run.Root.fMainGameTimer, 6f, 8f);
+			}
+		}
+	}
+
+	[Fact]
+	public void ReleasingSpentItemsWritesOnlyTheirColumns()
+	{
+		using (GameRun run = new GameRun(online: true))
+		{
+			Db.Scalar("UPDATE SkillItemTableInfo SET GrenadeQuantity=3, StopWatchQuantity=2 WHERE UserID=@p0", run.Root.UserID);
+			GameItemDataScript items = GameRun.Get<GameItemDataScript>("DataScriptObject");
+			Assert.Equal(new[] { -1, -1 }, items.ReleaseGameItem);
+			items.ReleaseGameItem[0] = 1;
+			items.ReleaseGameItemQuery();
+			Assert.Equal(0L, Convert.ToInt64(Db.Scalar("SELECT StopWatchQuantity FROM SkillItemTableInfo WHERE UserID=@p0", run.Root.UserID)));
+			items.ReleaseGameItemQuery();
+			Assert.Equal(3L, Convert.ToInt64(Db.Scalar("SELECT GrenadeQuantity FROM SkillItemTableInfo WHERE UserID=@p0", run.Root.UserID)));
+			Assert.Equal(MainRoot.SceneEventChangeReason.MainSelectScene, run.Root.MainSceneEventReason);
+		}
+	}
 }
