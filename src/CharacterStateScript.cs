@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Holds upgrade tables for five characters. Each stat level counts the table entries already
-/// bought, so level N covers entries 0 to N-1.
+/// Holds upgrade tables for five characters. Row 0 of each table is the base row with no bonus;
+/// level N covers rows 0 to N, and the next purchase is row N+1, shown and priced from that row.
 /// </summary>
 public class CharacterStateScript : MonoBehaviour
 {
@@ -21,13 +21,13 @@ public class CharacterStateScript : MonoBehaviour
 	public CharacterStateData [] CharacterState = new CharacterStateData [5];
 
 	/// <summary>
-	/// Sums the first DamageLevel entries, so level 0 gives 0. Values 5 and 3 at level 2 give 8. A
-	/// level past the table length throws.
+	/// Sums rows 0 to DamageLevel, so level 0 gives the base row's 0. Rows 1 and 2 of 5 and 3 at
+	/// level 2 give 8. A level past the last row throws.
 	/// </summary>
 	public float GetDamageIncrease(int nCharac)
 	{
 		float fValue = 0.0f;
-		for(int i = 0; i < CharacterState[nCharac].DamageLevel;i++)
+		for(int i = 0; i <= CharacterState[nCharac].DamageLevel;i++)
 		{
 			fValue += CharacterState[nCharac].stateDamage[i].DamageIncreaseValue;
 		}
@@ -58,8 +58,8 @@ public class CharacterStateScript : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Reads the same DamageLevel+1 entry as the cost getters, so the shown bonus and its price
-	/// come from one row.
+	/// Reads the same DamageLevel+1 row as the cost getters, the row the next purchase adds to
+	/// GetDamageIncrease, so the shown bonus, its price and the bonus bought come from one row.
 	/// </summary>
 	public float GetNextDamageIncrease(int nCharac)
 	{
@@ -76,7 +76,7 @@ public class CharacterStateScript : MonoBehaviour
 	public int GetGoldChanceIncrease(int nCharac)
 	{
 		int nValue = 0;
-		for(int i = 0; i < CharacterState[nCharac].GoldChanceLevel;i++)
+		for(int i = 0; i <= CharacterState[nCharac].GoldChanceLevel;i++)
 		{
 			nValue += CharacterState[nCharac].stateGoldChance[i].GoldChanceIncreaseValue;
 		}
@@ -117,7 +117,7 @@ public class CharacterStateScript : MonoBehaviour
 	public float GetHealthIncrease(int nCharac)
 	{
 		float fValue = 0.0f;
-		for(int i = 0; i < CharacterState[nCharac].HealthLevel;i++)
+		for(int i = 0; i <= CharacterState[nCharac].HealthLevel;i++)
 		{
 			fValue += CharacterState[nCharac].stateHealth[i].HealthIncreaseValue;
 		}
@@ -154,9 +154,10 @@ public class CharacterStateScript : MonoBehaviour
 
 	public float GetSpeedUpIncrease(int nCharac)
 	{
-		// Starts at 1.0, so the result is a multiplier. Values 0.1 and 0.2 at level 2 give 1.3.
+		// Starts at 1.0, so the result is a multiplier. Rows 1 and 2 of 0.1 and 0.2 at level 2
+		// give 1.3.
 		float fValue = 1.0f;
-		for(int i = 0; i < CharacterState[nCharac].SpeedUpLevel;i++)
+		for(int i = 0; i <= CharacterState[nCharac].SpeedUpLevel;i++)
 		{
 			fValue += CharacterState[nCharac].stateSpeedUp[i].SpeedUpIncreaseValue;
 		}

@@ -24,10 +24,35 @@ public class GambleManager : MonoBehaviour
 	[HideInInspector] public int[] ProbGambleBoxDropArray = new int[100];
 	[HideInInspector] public int nGambleArrayPos;
 
+	/// <summary>
+	/// What a box may give, picked at random: crystals with the box's cash chance in percent,
+	/// otherwise gold. A rare box draws from its own, richer lists.
+	/// </summary>
+	public uint[] NormalRewardGold = new uint[] { 300, 500, 1000 };
+	public uint[] NormalRewardCash = new uint[] { 5, 10 };
+	public int NormalCashChance = 10;
+	public uint[] RareRewardGold = new uint[] { 2000, 3000, 5000 };
+	public uint[] RareRewardCash = new uint[] { 20, 30 };
+	public int RareCashChance = 30;
+
 	// The reward of the box being opened
 	[HideInInspector] public uint CurrentRewardGold;
 	[HideInInspector] public uint CurrentRewardCash;
+	/// <summary>
+	/// True from GetRewardData until SetRewardData has committed that reward.
+	/// </summary>
 	[HideInInspector] public bool bOpenBox;
+
+	private MainRoot MainRootScript;
+	private SqlTableEditor SqlTableScript;
+	private int nRewardBox = -1;
+	private bool bRewardGold;
+
+	void Awake()
+	{
+		MainRootScript = GetComponent<MainRoot>();
+		SqlTableScript = GetComponent<SqlTableEditor>();
+	}
 
 	/// <summary>
 	/// 1 asks for a rare box, anything else a normal one.
@@ -42,13 +67,82 @@ public class GambleManager : MonoBehaviour
 	/// </summary>
 	public bool GetRewardData(int nBox)
 	{
-		return true;
+		bOpenBox = true;
+		nRewardBox = nBox;
+		CurrentRewardGold = 0;
+		CurrentRewardCash = 0;
+
+		if( OwnedBox[nBox] == 2 )
+		{
+			if( Random.Range(0, 100) < RareCashChance )
+				CurrentRewardCash = RareRewardCash[Random.Range(0, RareRewardCash.Length)];
+			else
+				CurrentRewardGold = RareRewardGold[Random.Range(0, RareRewardGold.Length)];
+		}
+		else
+		{
+			if( Random.Range(0, 100) < NormalCashChance )
+				CurrentRewardCash = NormalRewardCash[Random.Range(0, NormalRewardCash.Length)];
+			else
+				CurrentRewardGold = NormalRewardGold[Random.Range(0, NormalRewardGold.Length)];
+		}
+
+		bRewardGold = ( CurrentRewardCash == 0 );
+		return bRewardGold;
 	}
 
 	/// <summary>
-	/// Commits the reward picked by GetRewardData.
+	/// Commits the reward picked by GetRewardData: the key is spent, the box slot emptied and the
+	/// reward added to MainRoot's total, all in memory first and then in one UPDATE of the absolute
+	/// values, as the shop's purchases do. A failed write opens the reconnect pop-up.
 	/// </summary>
 	public void SetRewardData()
 	{
+		bool	bError = false;
+		string	strQuery = "UPDATE BaseTableInfo, GambleBoxTableInfo";
+		string	strTemp = " SET ";
+
+		if( bRewardGold == true )
+		{
+			MainRootScript.TotalGold += CurrentRewardGold;
+			TotalRewardGold += CurrentRewardGold;
+			strTemp += "BaseTableInfo.TotalGold=" + MainRootScript.TotalGold.ToString();
+			strTemp += ", GambleBoxTableInfo." + SqlTableEditor.GambleBoxTableInfo.TotalRewardGold.ToString() + "=" + TotalRewardGold.ToString();
+		}
+		else
+		{
+			MainRootScript.TotalCash += CurrentRewardCash;
+			TotalRewardCash += CurrentRewardCash;
+			strTemp += "BaseTableInfo.TotalCash=" + MainRootScript.TotalCash.ToString();
+			strTemp += ", GambleBoxTableInfo." + SqlTableEditor.GambleBoxTableInfo.TotalRewardCash.ToString() + "=" + TotalRewardCash.ToString();
+		}
+
+		// The slot is emptied in the account and in the copy a match adds to.
+		KeyQuantity--;
+		UsedKeyCount++;
+		OwnedBox[nRewardBox] = 0;
+		TempOwnedBox[nRewardBox] = 0;
+		nOwnedBox--;
+		// BoxRet0 to BoxRet5 follow each other in the enum, in slot order.
+		SqlTableEditor.GambleBoxTableInfo BoxColumn = (SqlTableEditor.GambleBoxTableInfo)( (int)SqlTableEditor.GambleBoxTableInfo.BoxRet0 + nRewardBox );
+		strTemp += ", GambleBoxTableInfo." + SqlTableEditor.GambleBoxTableInfo.KeyQuantity.ToString() + "=" + KeyQuantity.ToString();
+		strTemp += ", GambleBoxTableInfo." + BoxColumn.ToString() + "=0";
+		strTemp += ", GambleBoxTableInfo." + SqlTableEditor.GambleBoxTableInfo.UsedKeyCount.ToString() + "=" + UsedKeyCount.ToString();
+
+		strQuery += strTemp;
+		strQuery += " WHERE BaseTableInfo.UserID=" + MainRootScript.UserID.ToString() + " AND GambleBoxTableInfo.UserID=" + MainRootScript.UserID.ToString();
+
+		nRewardBox = -1;
+		bOpenBox = false;
+
+		if( !SqlTableScript.UpdateQueryString( strQuery ) )
+		{
+			bError = true;
+		}
+
+		if( bError == true )
+		{
+			MainRootScript.OpenPopupWindow();
+		}
 	}
 }
