@@ -269,8 +269,7 @@ public class ShopTests
 			run.Click("ItemTabButton");
 			Assert.False(Shows(run, "sprite PopupSprite: help_item"));
 			AssertShows(run, "sprite PlayButton: play");
-			try { run.Click("PlayButton"); }
-			catch (NullReferenceException) { } // the theme screen's widgets come with its own prefab
+			run.Click("PlayButton");
 			Assert.Equal(MainRoot.SceneEventChangeReason.ThemaSelectScene, run.Root.MainSceneEventReason);
 			Assert.Equal(MainRoot.CharacterList.Cowboy, run.Root.SelectedCharacter);
 			Assert.NotNull(GameObject.Find("PC_Cowboy(Clone)").GetComponent<PlayerAnimation>());
