@@ -36,9 +36,12 @@ public class GameRun : IDisposable
 	public void Click(string name) { Assert.True(Host.Command("click " + name), name); Assert.DoesNotContain("no such object: " + name, Output.ToString()); }
 	public void Wait(float seconds) { Host.Run(seconds); }
 
+	// Ends the run; a script error logged during it fails the test.
 	public void Dispose()
 	{
+		string errors = string.Join("\n", Engine.Errors);
 		Engine.Reset();
 		try { Directory.Delete(DataPath, true); } catch (IOException) { }
+		Assert.True(errors == "", "script errors:\n" + errors);
 	}
 }

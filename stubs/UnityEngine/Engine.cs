@@ -17,6 +17,15 @@ namespace UnityEngine
 		// Prints what happens to the scenes when set (the host sets it to Console.WriteLine).
 		public static Action<string> Log;
 
+		// Exceptions thrown by the scripts' messages: as in Unity, each is logged and the frame goes on.
+		public static readonly List<Exception> Errors = new List<Exception>();
+
+		internal static void ReportError(Exception e)
+		{
+			Errors.Add(e);
+			Console.Error.WriteLine("error: " + e.GetType().Name + ": " + e.Message + " " + e.StackTrace.Split('\n')[0].Trim());
+		}
+
 		internal static void Register(GameObject go) { scene.Add(go); }
 		internal static IEnumerable<GameObject> SceneObjects() { return scene.ToArray(); }
 		public static GameObject[] Objects { get { return scene.ToArray(); } }
@@ -51,6 +60,7 @@ namespace UnityEngine
 			coroutines.Clear();
 			delayed.Clear();
 			pendingLevel = null;
+			Errors.Clear();
 			Time.time = 0; Time.deltaTime = 0; Time.frameCount = 0;
 			Input.Reset();
 		}
@@ -210,7 +220,10 @@ namespace UnityEngine
 			while (stack.Count > 0)
 			{
 				IEnumerator top = stack.Peek();
-				if (!top.MoveNext()) { stack.Pop(); continue; }
+				bool more;
+				try { more = top.MoveNext(); }
+				catch (Exception e) { Engine.ReportError(e); done = true; return; }
+				if (!more) { stack.Pop(); continue; }
 				waitOn = top.Current;
 				if (waitOn is IEnumerator) { stack.Push((IEnumerator)waitOn); waitOn = null; continue; }
 				if (waitOn is WaitForSeconds) resumeAt = Time.time + ((WaitForSeconds)waitOn).seconds;

@@ -339,7 +339,7 @@ namespace UnityEngine
 			}
 			catch (TargetInvocationException e)
 			{
-				System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw();
+				Engine.ReportError(e.InnerException);
 			}
 			return true;
 		}
