@@ -96,6 +96,7 @@ public class GameTests
 	{
 		using (GameRun run = Play())
 		{
+			Assert.Equal("zombie_bgm", run.Root.audioSource.clip.name);
 			MobAnimation zombie = Next<MobAnimation>(run);
 			int house = int.Parse(zombie.transform.parent.tag.Substring(3));
 			ProbHouseMain houses = GameRun.Get<ProbHouseMain>("HouseAnimation");
