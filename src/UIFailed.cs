@@ -547,7 +547,7 @@ public class UIFailed : MonoBehaviour
             return;
         }
 
-        // Navigation also waits for the gold count to finish or be skipped, so TotalGold is always
+        // Navigation also waits for the gold count to finish or be skipped, so the reward is always
         // shown in full before the screen leaves.
         if (bAllUpdateScoring == true)
         {
@@ -582,9 +582,9 @@ public class UIFailed : MonoBehaviour
     void AllUpdateScore()
     {
         bAllUpdateScoring = true;
-        // Skipping sets the counter to the full reward but does not write the label, so the text
-        // keeps its last partial value until something else writes it.
+        // Skipping jumps the counter and the label to the full reward.
         nUpdateRewardScore = (int)MainRootScript.CurrentLevelRewardGold;
+        FailedRewardGoldLabel.text = nUpdateRewardScore.ToString();
 
         GameObject AddSoundObject = GameObject.Find("AddGUISound");
         AddGUISound AddScript = AddSoundObject.GetComponent<AddGUISound>();

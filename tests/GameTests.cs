@@ -378,6 +378,7 @@ public class GameTests
 		run.Wait(2f);
 		UseItem(run, 0, i => i.Damage = 30);
 		run.Wait(1f);
+		run.Root.CurrentLevelRewardGold += 1000;
 		for (int i = 0; i < 40 && run.Root.MainSceneEventReason == MainRoot.SceneEventChangeReason.MainGameScene; i++) run.Wait(0.25f);
 		Assert.Equal(MainRoot.SceneEventChangeReason.FailedScene, run.Root.MainSceneEventReason);
 		return run;
@@ -389,13 +390,16 @@ public class GameTests
 		using (GameRun run = Fail())
 		{
 			uint reward = run.Root.CurrentLevelRewardGold;
-			Assert.True(reward >= 10);
+			Assert.True(reward >= 1010);
 			Assert.Equal(22000u + reward, run.Root.TotalGold);
 			Assert.Equal(22000L + reward, Convert.ToInt64(Db.Scalar("SELECT TotalGold FROM BaseTableInfo WHERE UserID=@p0", run.Root.UserID)));
 			Assert.Equal(0L, Convert.ToInt64(Db.Scalar("SELECT GrenadeQuantity FROM SkillItemTableInfo WHERE UserID=@p0", run.Root.UserID)));
 			Assert.Equal(2L, Convert.ToInt64(Db.Scalar("SELECT StopWatchQuantity FROM SkillItemTableInfo WHERE UserID=@p0", run.Root.UserID)));
-			run.Wait(1f);
-			Assert.Equal(reward.ToString(), GameObject.Find("FailedRewardGoldLabel").GetComponent<UILabel>().text);
+			UILabel label = GameObject.Find("FailedRewardGoldLabel").GetComponent<UILabel>();
+			run.Wait(0.6f);
+			Assert.True(int.Parse(label.text) < reward);
+			run.Host.Command("tap 400 240");
+			Assert.Equal(reward.ToString(), label.text);
 			Assert.False(GameObject.Find("LeftButtonSprite").GetComponent<UISprite>().enabled);
 		}
 	}
@@ -409,6 +413,7 @@ public class GameTests
 		using (GameRun run = Fail())
 		{
 			run.Wait(1.5f);
+			run.Host.Command("tap 400 240");
 			run.Click(button);
 			run.Wait(1.5f);
 			Assert.Equal(scene, run.Root.MainSceneEventReason);
