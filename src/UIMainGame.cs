@@ -1469,11 +1469,12 @@ public class UIMainGame : MonoBehaviour
     /// </summary>
     public void ReleaseDebuff()
     {
-        // These are cleared directly because poison has no SetDefault method. DamagePoisonSprite
-        // is not disabled here.
+        // These are cleared directly because poison has no SetDefault method, and the overlay goes
+        // with them.
         bPoison = false;
 
         fPoisonSec = 0.0f;
+        DamagePoisonSprite.enabled = false;
         
         SetDefaultKey();
         SetDefaultHelathDecarease();

@@ -181,14 +181,17 @@ public class GameTests
 	}
 
 	[Fact]
-	public void APoisonZombieThrowsPoisonAtThePlayer()
+	public void APoisonZombieThrowsPoisonThatThePurgeClears()
 	{
 		using (GameRun run = Play(l => l.MobPrefabName = new[] { "PoisonZombie" }))
 		{
 			Next<MobAnimation>(run);
 			for (int i = 0; i < 60 && run.Root.CurrentCharacterHP == 100f; i++) run.Wait(0.25f);
 			Assert.Equal(92f, run.Root.CurrentCharacterHP);
-			Assert.True(GameObject.Find("DamagePoisonSprite").GetComponent<UISprite>().enabled);
+			UISprite poison = GameObject.Find("DamagePoisonSprite").GetComponent<UISprite>();
+			Assert.True(poison.enabled && poison.alpha == 1f);
+			UseItem(run, 2, i => i.PurgeActive = true);
+			Assert.False(poison.enabled);
 		}
 	}
 
