@@ -21,9 +21,6 @@ public class GameTests
 		level.TimeAttackTimer = 60;
 		level.AllGambleBoxDropCount = 0;
 		if (design != null) design(level);
-		MobManager mobs = GameRun.Get<MobManager>("Monster");
-		mobs.GambleboxPrefabName = "GambleBox";
-		mobs.GambleboxRarePrefabName = "GambleBoxRare";
 		GameRun.Get<ProbHouseMain>("HouseAnimation").Rand = new System.Random(7);
 		CharacterStateData cowboy = GameRun.Get<CharacterStateScript>("DataScriptObject").CharacterState[0];
 		cowboy.DefaultHealth = hp;
