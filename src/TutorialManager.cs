@@ -1345,6 +1345,9 @@ public class TutorialManager : MonoBehaviour {
 			// Shop releases the game, removes the player character and opens the main select scene
 			// on the key store tab.
 			MainRootScript.Release();
+			// The clear screen faded the store theme out; it starts again for the shop.
+			MainRootScript.audioSource.clip = null;
+			MainRootScript.PlayGUIBGM();
 			
 			UISelectMainSceneScript.MainCurrentTab = UISelectMainScene.MainSelectTab.KeyStoreTab;
 			
@@ -1366,6 +1369,8 @@ public class TutorialManager : MonoBehaviour {
 			
 			UIManagerScript.DestroyTutorialPrefab();
 			MainRootScript.Release();
+			MainRootScript.audioSource.clip = null;
+			MainRootScript.PlayGUIBGM();
 			
 			MainRootScript.OnActiveMainGameEventChanged(MainRoot.MainGameEventChangeReason.None);
 			MainRootScript.OnActiveSceneEventChanged(MainRoot.SceneEventChangeReason.LevelSelectScene);
