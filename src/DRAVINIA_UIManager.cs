@@ -821,6 +821,8 @@ public class DRAVINIA_UIManager : MonoBehaviour
 	{
 		if(TutorialPrefab != null)
 		{
+			// The tutorial's sprite references go with the page, so the next tutorial looks them up anew.
+			MainRootScript.GetComponent<TutorialManager>().DestroyTutorialPage();
 			Destroy (TutorialPrefab);
 			TutorialPrefab = null;
 		}

@@ -196,4 +196,23 @@ public class TutorialTests
 			}
 		}
 	}
+
+	// Leaving through the pause menu drops the tutorial's page, so a second tutorial builds it anew.
+	[Fact]
+	public void ATutorialLeftThroughThePauseMenuCanBeStartedAgain()
+	{
+		using (GameRun run = Start())
+		{
+			run.Host.Command("key Escape");
+			Assert.Equal(MainRoot.SceneEventChangeReason.MenuScene, run.Root.MainSceneEventReason);
+			run.Wait(1.5f);
+			run.Click("ReturnLevelSprite");
+			run.Wait(1f);
+			Assert.Equal(MainRoot.SceneEventChangeReason.LevelSelectScene, run.Root.MainSceneEventReason);
+			run.Click("LevelThemaSprite");
+			run.Click("ThemaTutorialButton");
+			run.Wait(1f);
+			Shows(run, "sprite CenterTextSprite: tu_font_01");
+		}
+	}
 }
