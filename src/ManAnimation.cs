@@ -247,6 +247,9 @@ public class ManAnimation : MonoBehaviour
                     MobManager MonSpawn = MonsterObject.GetComponent<MobManager>();
                     // The replacement keeps the same parent tag, position and facing.
                     MonSpawn.CreateMobSetPosition(transform.parent.tag, transform.position, transform.rotation);
+                    // The risen zombie is no rush mob, so the man's rush id is freed.
+                    if (MainRootScript.MainSceneEventReason == MainRoot.SceneEventChangeReason.RushMainGameScene)
+                        RushHouseScript.DestroyMonster(nMonsterID);
 
                     // 부모가 남지 않도록 여기서 삭제 수행.
                     ReleaseEvent();

@@ -281,6 +281,9 @@ public class WomanAnimation : MonoBehaviour
 					GameObject MonsterObject = GameObject.Find("Monster");
 					MobManager mgr = MonsterObject.GetComponent<MobManager>();
 					mgr.CreateMobSetPosition(transform.parent.tag, transform.position, transform.rotation);
+					// The risen zombie is no rush mob, so the woman's rush id is freed.
+					if(MainRootScript.MainSceneEventReason == MainRoot.SceneEventChangeReason.RushMainGameScene)
+						RushHouseScript.DestroyMonster(nMonsterID);
 
 					ReleaseEvent();
 					Destroy(this.gameObject);

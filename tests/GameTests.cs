@@ -116,7 +116,7 @@ public class GameTests
 	[Fact]
 	public void TheLastKillOfANormalLevelWinsIt()
 	{
-		using (GameRun run = Play(l => l.LevelMonsterCount = 2))
+		using (GameRun run = Play(l => l.LevelMonsterCount = 2, online: true))
 		{
 			Kill(run, Next<MobAnimation>(run));
 			Kill(run, Next<MobAnimation>(run));
@@ -333,7 +333,7 @@ public class GameTests
 	[Fact]
 	public void TheBossCallsMinionsAndItsDeathWinsTheLevel()
 	{
-		using (GameRun run = Play(l => Boss(l, 1000)))
+		using (GameRun run = Play(l => Boss(l, 1000), online: true))
 		{
 			Assert.True(GameObject.Find("MainBossFontSprite").GetComponent<UISprite>().enabled);
 			Assert.Equal("hp_boss_bar", GameObject.Find("MainMonsterSprite").GetComponent<UISprite>().spriteName);
