@@ -112,7 +112,7 @@ public class GameHost
 
 	void Show()
 	{
-		output.WriteLine("screen: " + lastScene);
+		output.WriteLine("show (" + lastScene + "):");
 		foreach (string line in Screen()) output.WriteLine("  " + line);
 		foreach (string line in Targets()) output.WriteLine("  " + line);
 	}
