@@ -1,9 +1,7 @@
 // Stand-in for the Unity engine's legacy Animation: clips with a length, a wrap mode and events. Time advances
 // with the frame loop; an event is sent as a message to the object when its time passes. Nothing moves.
 using System;
-using System.Collections;
 using System.Collections.Generic;
-using System.Reflection;
 
 namespace UnityEngine
 {
@@ -37,16 +35,13 @@ namespace UnityEngine
 		public float time;
 		public float speed = 1f;
 		public bool enabled;
-		public float weight;
-		public int layer;
 		public WrapMode wrapMode;
 		internal bool fresh;
 
 		public float length { get { return clip.length; } }
-		public float normalizedTime { get { return clip.length > 0 ? time / clip.length : 0; } set { time = value * clip.length; } }
 	}
 
-	public class Animation : Behaviour, IEnumerable
+	public class Animation : Behaviour
 	{
 		public AnimationClip clip;
 		public bool playAutomatically = true;
@@ -73,18 +68,6 @@ namespace UnityEngine
 			get { AnimationState s; return States.TryGetValue(name, out s) ? s : null; }
 		}
 
-		public IEnumerator GetEnumerator() { return new List<AnimationState>(States.Values).GetEnumerator(); }
-
-		public void AddClip(AnimationClip c, string newName)
-		{
-			clips.Add(c);
-			States[newName] = new AnimationState { clip = c, name = newName, wrapMode = c.wrapMode };
-		}
-
-		public AnimationClip GetClip(string name) { AnimationState s = this[name]; return s != null ? s.clip : null; }
-
-		public bool Play() { return clip != null && Play(clip.name); }
-		public bool Play(PlayMode mode) { return Play(); }
 		public bool Play(string name) { return Play(name, PlayMode.StopSameLayer); }
 
 		// As in Unity, a clip that is already playing goes on without rewinding; the others stop.
@@ -95,18 +78,11 @@ namespace UnityEngine
 			foreach (AnimationState o in States.Values)
 				if (o != s && o.enabled) { o.enabled = false; o.time = 0; }
 			if (!s.enabled) { s.enabled = true; s.fresh = true; }
-			s.weight = 1f;
 			return true;
 		}
 
-		public bool CrossFade(string name) { return Play(name); }
-		public bool CrossFade(string name, float fadeLength) { return Play(name); }
-		public bool CrossFade(string name, float fadeLength, PlayMode mode) { return Play(name); }
-
 		public void Stop() { foreach (AnimationState s in States.Values) { s.enabled = false; s.time = 0; } }
 		public void Stop(string name) { AnimationState s = this[name]; if (s != null) { s.enabled = false; s.time = 0; } }
-		public void Rewind(string name) { AnimationState s = this[name]; if (s != null) s.time = 0; }
-		public void Sample() { }
 
 		public bool IsPlaying(string name) { AnimationState s = this[name]; return s != null && s.enabled; }
 

@@ -8,10 +8,6 @@ namespace UnityEngine
 	public class Camera : Behaviour
 	{
 		public float fieldOfView = 60f;
-		public bool orthographic;
-		public float orthographicSize = 1f;
-		public float nearClipPlane = 0.3f;
-		public float farClipPlane = 1000f;
 
 		// The enabled camera tagged MainCamera on an active object.
 		public static Camera main
@@ -54,7 +50,6 @@ namespace UnityEngine
 	public class Collider : Component
 	{
 		public bool enabled = true;
-		public bool isTrigger;
 
 		internal virtual bool Hit(Ray ray, out float distance) { distance = 0; return false; }
 	}
@@ -108,9 +103,6 @@ namespace UnityEngine
 		}
 	}
 
-	public class CapsuleCollider : SphereCollider { public float height = 2f; }
-	public class MeshCollider : BoxCollider { }
-
 	public static class Physics
 	{
 		// The nearest enabled collider on an active object that the ray meets.
@@ -141,32 +133,25 @@ namespace UnityEngine
 		}
 	}
 
-	public class Texture : Object { public int width = 1, height = 1; }
-	public class Texture2D : Texture { public Texture2D() { } public Texture2D(int w, int h) { width = w; height = h; } }
+	public class Texture : Object { }
+	public class Texture2D : Texture { }
 
 	public class Material : Object
 	{
 		public Texture mainTexture;
-		public Color color = Color.white;
-		public Material() { }
-		public Material(Material source) { mainTexture = source.mainTexture; color = source.color; name = source.name; }
 	}
 
 	public class Renderer : Component
 	{
 		public bool enabled = true;
 		public Material material;
-		public Material sharedMaterial { get { return material; } set { material = value; } }
 	}
 
 	public class MeshRenderer : Renderer { }
-	public class SkinnedMeshRenderer : Renderer { }
 
 	public class Light : Behaviour
 	{
 		public float range = 10f;
-		public float intensity = 1f;
-		public Color color = Color.white;
 	}
 
 	public class Skybox : Behaviour { public Material material; }
@@ -177,10 +162,7 @@ namespace UnityEngine
 	{
 		public AudioClip clip;
 		public float volume = 1f;
-		public float pitch = 1f;
 		public bool loop;
-		public bool mute;
-		public bool playOnAwake = true;
 		bool playing;
 		float startedAt;
 
@@ -188,10 +170,5 @@ namespace UnityEngine
 		public bool isPlaying { get { return playing && clip != null && (loop || Time.time - startedAt < clip.length); } }
 		public void Play() { playing = true; startedAt = Time.time; }
 		public void Stop() { playing = false; }
-		public void Pause() { playing = false; }
-		public void PlayOneShot(AudioClip c) { }
-		public void PlayOneShot(AudioClip c, float volumeScale) { }
 	}
-
-	public class AudioListener : Behaviour { }
 }

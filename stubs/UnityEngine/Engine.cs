@@ -97,12 +97,6 @@ namespace UnityEngine
 			if (pendingLevel != null) { string level = pendingLevel; pendingLevel = null; LoadScene(level); }
 		}
 
-		// Runs frames of the given step until the time has passed.
-		public static void Run(float seconds, float step = 1f / 30f)
-		{
-			for (float t = 0; t < seconds - 1e-4f; t += step) Tick(step);
-		}
-
 		static bool Runs(MonoBehaviour mb) { return mb.IsAlive && mb.enabled && mb.gameObject.activeInHierarchy; }
 
 		static List<MonoBehaviour> Behaviours()
@@ -172,11 +166,6 @@ namespace UnityEngine
 			return co;
 		}
 
-		internal static void StopCoroutines(MonoBehaviour owner)
-		{
-			foreach (Coroutine c in coroutines) if (c.owner == owner) c.done = true;
-		}
-
 		internal static void StopCoroutinesInTree(GameObject go)
 		{
 			foreach (Coroutine c in coroutines)
@@ -238,36 +227,33 @@ namespace UnityEngine
 		public static float time;
 		public static float deltaTime;
 		public static int frameCount;
-		public static float timeScale = 1f;
 		public static float smoothDeltaTime { get { return deltaTime; } }
 	}
 
-	public enum KeyCode { None, Escape, Return, Space, Menu, Home, Backspace }
+	public enum KeyCode { None, Escape }
 
 	// Input of the current frame. The host and the tests queue a touch or a key; each frame applies one step of it.
 	public static class Input
 	{
 		static readonly Queue<Action> pending = new Queue<Action>();
-		static readonly HashSet<string> buttonsDown = new HashSet<string>(), buttonsUp = new HashSet<string>(), buttonsHeld = new HashSet<string>();
-		static readonly HashSet<KeyCode> keysDown = new HashSet<KeyCode>(), keysUp = new HashSet<KeyCode>(), keysHeld = new HashSet<KeyCode>();
+		static readonly HashSet<string> buttonsDown = new HashSet<string>(), buttonsUp = new HashSet<string>();
+		static readonly HashSet<KeyCode> keysDown = new HashSet<KeyCode>(), keysUp = new HashSet<KeyCode>();
 
 		public static Vector3 mousePosition;
 
 		// A touch at screen point (x, y): Fire1 goes down in the next frame and up in the one after.
 		public static void Tap(float x, float y)
 		{
-			pending.Enqueue(() => { mousePosition = new Vector3(x, y, 0); buttonsDown.Add("Fire1"); buttonsHeld.Add("Fire1"); });
-			pending.Enqueue(() => { buttonsUp.Add("Fire1"); buttonsHeld.Remove("Fire1"); });
+			pending.Enqueue(() => { mousePosition = new Vector3(x, y, 0); buttonsDown.Add("Fire1"); });
+			pending.Enqueue(() => buttonsUp.Add("Fire1"));
 		}
 
 		// A key pressed in the next frame and released in the one after.
 		public static void Key(KeyCode key)
 		{
-			pending.Enqueue(() => { keysDown.Add(key); keysHeld.Add(key); });
-			pending.Enqueue(() => { keysUp.Add(key); keysHeld.Remove(key); });
+			pending.Enqueue(() => keysDown.Add(key));
+			pending.Enqueue(() => keysUp.Add(key));
 		}
-
-		public static bool Pending { get { return pending.Count > 0; } }
 
 		internal static void BeginFrame() { if (pending.Count > 0) pending.Dequeue()(); }
 
@@ -278,18 +264,12 @@ namespace UnityEngine
 
 		internal static void Reset()
 		{
-			pending.Clear(); EndFrame(); buttonsHeld.Clear(); keysHeld.Clear(); mousePosition = Vector3.zero;
+			pending.Clear(); EndFrame(); mousePosition = Vector3.zero;
 		}
 
 		public static bool GetButtonDown(string name) { return buttonsDown.Contains(name); }
 		public static bool GetButtonUp(string name) { return buttonsUp.Contains(name); }
-		public static bool GetButton(string name) { return buttonsHeld.Contains(name); }
-		public static bool GetMouseButtonDown(int b) { return GetButtonDown("Fire1"); }
-		public static bool GetMouseButtonUp(int b) { return GetButtonUp("Fire1"); }
-		public static bool GetMouseButton(int b) { return GetButton("Fire1"); }
-		public static bool GetKeyDown(KeyCode key) { return keysDown.Contains(key); }
 		public static bool GetKeyUp(KeyCode key) { return keysUp.Contains(key); }
-		public static bool GetKey(KeyCode key) { return keysHeld.Contains(key); }
 	}
 
 	// Screen size from the GAME_SCREEN setting ("WIDTHxHEIGHT"), 800x480 when unset.

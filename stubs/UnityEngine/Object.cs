@@ -44,27 +44,12 @@ namespace UnityEngine
 			Engine.DestroyNow(obj);
 		}
 
-		public static void DestroyImmediate(Object obj) { Destroy(obj, 0f); }
-		public static void DontDestroyOnLoad(Object obj) { }
 
 		public static Object Instantiate(Object original) { return Cloner.Clone(original, null, null); }
 
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
 		{
 			return Cloner.Clone(original, position, rotation);
-		}
-
-		public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
-
-		public static Object FindObjectOfType(Type type)
-		{
-			foreach (GameObject go in Engine.SceneObjects())
-			{
-				if (!go.activeInHierarchy) continue;
-				Component c = go.GetComponent(type);
-				if (c != null) return c;
-			}
-			return null;
 		}
 	}
 
@@ -79,25 +64,12 @@ namespace UnityEngine
 		internal override bool IsAlive { get { return !destroyed && owner != null && !owner.destroyed; } }
 
 		public Collider collider { get { return owner.collider; } }
-		public Renderer renderer { get { return owner.renderer; } }
-		public Animation animation { get { return owner.animation; } }
-		public AudioSource audio { get { return owner.audio; } }
-		public Camera camera { get { return owner.camera; } }
-		public Light light { get { return owner.light; } }
 
 		public T GetComponent<T>() where T : class { return owner.GetComponent<T>(); }
 		public Component GetComponent(Type type) { return owner.GetComponent(type); }
 		public Component GetComponent(string type) { return owner.GetComponent(type); }
 		public T GetComponentInChildren<T>() where T : class { return owner.GetComponentInChildren<T>(); }
 		public T[] GetComponentsInChildren<T>() where T : class { return owner.GetComponentsInChildren<T>(); }
-		public T[] GetComponentsInChildren<T>(bool includeInactive) where T : class { return owner.GetComponentsInChildren<T>(includeInactive); }
-		public T[] GetComponents<T>() where T : class { return owner.GetComponents<T>(); }
-		public bool CompareTag(string t) { return owner.tag == t; }
-
-		public void SendMessage(string methodName) { owner.SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-		public void SendMessage(string methodName, object value) { owner.SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
-		public void SendMessage(string methodName, object value, SendMessageOptions options) { owner.SendMessage(methodName, value, options); }
-		public void SendMessage(string methodName, SendMessageOptions options) { owner.SendMessage(methodName, null, options); }
 	}
 
 	public class Behaviour : Component
@@ -111,17 +83,6 @@ namespace UnityEngine
 		internal bool awoken, started;
 
 		public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine); }
-		public void StopAllCoroutines() { Engine.StopCoroutines(this); }
-		public void StopCoroutine(Coroutine routine) { if (routine != null) routine.done = true; }
-		public void Invoke(string methodName, float time) { StartCoroutine(InvokeLater(methodName, time)); }
-
-		IEnumerator InvokeLater(string methodName, float time)
-		{
-			yield return new WaitForSeconds(time);
-			Messages.Call(this, methodName, null);
-		}
-
-		public static void print(object message) { Debug.Log(message); }
 	}
 
 	public class GameObject : Object
@@ -132,7 +93,6 @@ namespace UnityEngine
 		Transform trans;
 
 		public string tag = "Untagged";
-		public int layer;
 
 		public GameObject() : this("New Game Object") { }
 
@@ -150,7 +110,6 @@ namespace UnityEngine
 
 		public Transform transform { get { return trans; } }
 		public bool activeSelf { get { return activeFlag; } }
-		public bool active { get { return activeInHierarchy; } set { SetActive(value); } }
 
 		public bool activeInHierarchy
 		{
@@ -170,19 +129,7 @@ namespace UnityEngine
 			else if (!value) Engine.StopCoroutinesInTree(this);
 		}
 
-		public void SetActiveRecursively(bool value)
-		{
-			foreach (Transform t in trans.AllChildren()) t.gameObject.activeFlag = value;
-			activeFlag = !value;
-			SetActive(value);
-		}
-
 		public Collider collider { get { return GetComponent<Collider>(); } }
-		public Renderer renderer { get { return GetComponent<Renderer>(); } }
-		public Animation animation { get { return GetComponent<Animation>(); } }
-		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
-		public Camera camera { get { return GetComponent<Camera>(); } }
-		public Light light { get { return GetComponent<Light>(); } }
 
 		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
 
@@ -249,12 +196,6 @@ namespace UnityEngine
 			foreach (Transform child in go.trans.children) Collect(child.gameObject, includeInactive, list);
 		}
 
-		public bool CompareTag(string t) { return tag == t; }
-
-		public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-		public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
-		public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
-
 		public void SendMessage(string methodName, object value, SendMessageOptions options)
 		{
 			if (!activeInHierarchy) return;
@@ -274,15 +215,6 @@ namespace UnityEngine
 				if (go.name == name && go.activeInHierarchy) return go;
 			return null;
 		}
-
-		public static GameObject FindWithTag(string tag)
-		{
-			foreach (GameObject go in Engine.SceneObjects())
-				if (go.tag == tag && go.activeInHierarchy) return go;
-			return null;
-		}
-
-		public static GameObject FindGameObjectWithTag(string tag) { return FindWithTag(tag); }
 	}
 
 	// Finds and calls a message method by name on a MonoBehaviour, public or not, in its class or a base class.

@@ -8,13 +8,9 @@ using System.Threading.Tasks;
 
 namespace UnityEngine
 {
-	public enum RuntimePlatform { Android, LinuxPlayer }
-
 	public static class Application
 	{
 		public static string loadedLevelName = "";
-		public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
-		public static bool isQuitting;
 
 		// Where the game keeps its files: the GAME_DATA_PATH setting, else a folder in the user's local data.
 		public static string persistentDataPath
@@ -30,7 +26,6 @@ namespace UnityEngine
 
 		// The level is built at the end of the frame by the builder the host registered under its name.
 		public static void LoadLevel(string name) { Engine.RequestLevel(name); }
-		public static void Quit() { isQuitting = true; }
 	}
 
 	public static class SystemInfo
@@ -49,8 +44,6 @@ namespace UnityEngine
 	public static class Debug
 	{
 		static readonly bool verbose = Environment.GetEnvironmentVariable("GAME_LOG") == "1";
-		public static void Log(object message) { if (verbose) Console.Error.WriteLine(message); }
-		public static void LogWarning(object message) { if (verbose) Console.Error.WriteLine(message); }
 		public static void LogError(object message) { if (verbose) Console.Error.WriteLine("error: " + message); }
 		public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
 	}
@@ -79,8 +72,6 @@ namespace UnityEngine
 			GameObject root = GameObject.Find("MainRoot");
 			if (root != null) root.SendMessage("SetUserNumber", number, SendMessageOptions.DontRequireReceiver);
 		}
-		public T Call<T>(string methodName, params object[] args) { Calls.Add(methodName); return default(T); }
-		public void CallStatic(string methodName, params object[] args) { Calls.Add(methodName); }
 
 		public T GetStatic<T>(string fieldName)
 		{
@@ -98,7 +89,6 @@ namespace UnityEngine
 	{
 		internal readonly List<KeyValuePair<string, string>> fields = new List<KeyValuePair<string, string>>();
 		public void AddField(string name, string value) { fields.Add(new KeyValuePair<string, string>(name, value)); }
-		public void AddField(string name, int value) { AddField(name, value.ToString()); }
 	}
 
 	// A real HTTP request. The GAME_URL_MAP setting ("host=127.0.0.1:port,...") sends a URL's host to this machine.
@@ -107,9 +97,6 @@ namespace UnityEngine
 		static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
 		readonly Task<string> request;
 		public string url;
-		string failure;
-
-		public WWW(string url) : this(url, null) { }
 
 		public WWW(string url, WWWForm form)
 		{
@@ -125,7 +112,7 @@ namespace UnityEngine
 					: await client.PostAsync(target, new FormUrlEncodedContent(form.fields));
 				return await r.Content.ReadAsStringAsync();
 			}
-			catch (Exception e) { failure = e.Message; return ""; }
+			catch (Exception) { return ""; }
 		}
 
 		public static string MapUrl(string url)
@@ -143,6 +130,5 @@ namespace UnityEngine
 
 		public bool isDone { get { return request.IsCompleted; } }
 		public string text { get { return request.IsCompleted ? request.Result : ""; } }
-		public string error { get { return isDone ? failure : null; } }
 	}
 }

@@ -89,7 +89,6 @@ namespace UnityEngine
 		{
 			GameObject dst = new GameObject(src.name, true);
 			dst.tag = src.tag;
-			dst.layer = src.layer;
 			if (!src.activeSelf) dst.SetActive(false);
 			map[src] = dst;
 			map[src.transform] = dst.transform;

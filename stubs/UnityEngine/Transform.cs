@@ -37,8 +37,6 @@ namespace UnityEngine
 			}
 		}
 
-		public void SetParent(Transform p) { parent = p; }
-
 		public Vector3 lossyScale
 		{
 			get
@@ -63,7 +61,6 @@ namespace UnityEngine
 		}
 
 		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
-		public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
 		public Vector3 forward { get { return rotation * Vector3.forward; } }
 		public Vector3 up { get { return rotation * Vector3.up; } }
 		public Vector3 right { get { return rotation * Vector3.right; } }
@@ -81,16 +78,6 @@ namespace UnityEngine
 			return new Vector3(s.x != 0 ? l.x / s.x : 0, s.y != 0 ? l.y / s.y : 0, s.z != 0 ? l.z / s.z : 0);
 		}
 
-		public void Translate(Vector3 v) { localPosition += localRotation * v; }
-		public void Rotate(Vector3 euler) { localRotation = localRotation * Quaternion.Euler(euler); }
-		public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z)); }
-		public void RotateAround(Vector3 point, Vector3 axis, float angle)
-		{
-			Quaternion q = Quaternion.AngleAxis(angle, axis);
-			position = point + q * (position - point);
-			rotation = q * rotation;
-		}
-
 		public void LookAt(Vector3 target)
 		{
 			Vector3 d = target - position;
@@ -101,7 +88,6 @@ namespace UnityEngine
 
 		public int childCount { get { return children.Count; } }
 		public Transform GetChild(int index) { return children[index]; }
-		public Transform root { get { return ReferenceEquals(parentTransform, null) ? this : parentTransform.root; } }
 
 		public Transform Find(string name)
 		{
