@@ -221,7 +221,7 @@ public class GameHost
 		GameObject tile = top("TilePlane", new[] { typeof(MeshRenderer) });
 		top("PreLoadingObject", new Type[0]);
 
-		GameObject data = top("DataScriptObject", new[] { typeof(CharacterStateScript), typeof(GameItemDataScript), typeof(KeyStoreScript), typeof(CashStoreScript) });
+		top("DataScriptObject", new[] { typeof(CharacterStateScript), typeof(GameItemDataScript), typeof(KeyStoreScript), typeof(CashStoreScript) });
 
 		GameObject root = top("MainRoot", new[] { typeof(AudioSource), typeof(MySQLWrapper), typeof(SqlTableEditor), typeof(GameOptionManager),
 			typeof(GambleManager), typeof(TutorialManager), typeof(CameraAroundRotate), typeof(MainRoot) });
@@ -269,11 +269,10 @@ public class GameHost
 		manager.ReconnectObject = reconnect;
 
 		GameObject sound = top("GUISound", new[] { typeof(AudioSource), typeof(GUISound) });
-		sound.GetComponent<GUISound>().audioSource = sound.GetComponent<AudioSource>();
 		GameObject addSound = top("AddGUISound", new[] { typeof(AudioSource), typeof(AddGUISound) });
 		GameObject voice = top("PlayerVoice", new[] { typeof(AudioSource), typeof(PlayerVoiceSound) });
 		GameObject damage = top("PlayerDamage", new[] { typeof(AudioSource), typeof(PlayerDamageSound) });
-		foreach (GameObject g in new[] { addSound, voice, damage }) LinkAudio(g);
+		foreach (GameObject g in new[] { sound, addSound, voice, damage }) LinkAudio(g);
 
 		top("Player", new[] { typeof(PlayerManager) });
 		GameObject monster = top("Monster", new[] { typeof(MobManager) });
