@@ -494,6 +494,8 @@ public class ChineseMobAnimation : MonoBehaviour
 
         if (MonsterHP > 0.0f)
         {
+            // A hit cancels the spawn state so movement can start.
+            bRevival = false;
             bHit = true;
             bWalk = false;
             MonsterHP -= fDamage;
@@ -763,7 +765,7 @@ public class ChineseMobAnimation : MonoBehaviour
 
     public void RevivalPlay()
     {
-        // bRevival blocks movement until the RevivalEndEvent animation event.
+        // bRevival blocks movement until the RevivalEndEvent animation event or a hit.
         bRevival = true;
 
         PrevAniClip = RevivalClip;

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -137,20 +138,25 @@ public class GambleManager : MonoBehaviour
 		bool	bError = false;
 		string	strQuery = "UPDATE BaseTableInfo, GambleBoxTableInfo";
 		string	strTemp = " SET ";
+		List<object> Values = new List<object>();
 
 		if( bRewardGold == true )
 		{
 			MainRootScript.TotalGold += CurrentRewardGold;
 			TotalRewardGold += CurrentRewardGold;
-			strTemp += "BaseTableInfo.TotalGold=" + MainRootScript.TotalGold.ToString();
-			strTemp += ", GambleBoxTableInfo." + SqlTableEditor.GambleBoxTableInfo.TotalRewardGold.ToString() + "=" + TotalRewardGold.ToString();
+			strTemp += "BaseTableInfo.TotalGold=?";
+			strTemp += ", GambleBoxTableInfo." + SqlTableEditor.GambleBoxTableInfo.TotalRewardGold.ToString() + "=?";
+			Values.Add( MainRootScript.TotalGold );
+			Values.Add( TotalRewardGold );
 		}
 		else
 		{
 			MainRootScript.TotalCash += CurrentRewardCash;
 			TotalRewardCash += CurrentRewardCash;
-			strTemp += "BaseTableInfo.TotalCash=" + MainRootScript.TotalCash.ToString();
-			strTemp += ", GambleBoxTableInfo." + SqlTableEditor.GambleBoxTableInfo.TotalRewardCash.ToString() + "=" + TotalRewardCash.ToString();
+			strTemp += "BaseTableInfo.TotalCash=?";
+			strTemp += ", GambleBoxTableInfo." + SqlTableEditor.GambleBoxTableInfo.TotalRewardCash.ToString() + "=?";
+			Values.Add( MainRootScript.TotalCash );
+			Values.Add( TotalRewardCash );
 		}
 
 		// The slot is emptied in the account and in the copy a match adds to.
@@ -161,17 +167,22 @@ public class GambleManager : MonoBehaviour
 		nOwnedBox--;
 		// BoxRet0 to BoxRet5 follow each other in the enum, in slot order.
 		SqlTableEditor.GambleBoxTableInfo BoxColumn = (SqlTableEditor.GambleBoxTableInfo)( (int)SqlTableEditor.GambleBoxTableInfo.BoxRet0 + nRewardBox );
-		strTemp += ", GambleBoxTableInfo." + SqlTableEditor.GambleBoxTableInfo.KeyQuantity.ToString() + "=" + KeyQuantity.ToString();
-		strTemp += ", GambleBoxTableInfo." + BoxColumn.ToString() + "=0";
-		strTemp += ", GambleBoxTableInfo." + SqlTableEditor.GambleBoxTableInfo.UsedKeyCount.ToString() + "=" + UsedKeyCount.ToString();
+		strTemp += ", GambleBoxTableInfo." + SqlTableEditor.GambleBoxTableInfo.KeyQuantity.ToString() + "=?";
+		strTemp += ", GambleBoxTableInfo." + BoxColumn.ToString() + "=?";
+		strTemp += ", GambleBoxTableInfo." + SqlTableEditor.GambleBoxTableInfo.UsedKeyCount.ToString() + "=?";
+		Values.Add( KeyQuantity );
+		Values.Add( 0 );
+		Values.Add( UsedKeyCount );
 
 		strQuery += strTemp;
-		strQuery += " WHERE BaseTableInfo.UserID=" + MainRootScript.UserID.ToString() + " AND GambleBoxTableInfo.UserID=" + MainRootScript.UserID.ToString();
+		strQuery += " WHERE BaseTableInfo.UserID=? AND GambleBoxTableInfo.UserID=?";
+		Values.Add( MainRootScript.UserID );
+		Values.Add( MainRootScript.UserID );
 
 		nRewardBox = -1;
 		bOpenBox = false;
 
-		if( !SqlTableScript.UpdateQueryString( strQuery ) )
+		if( !SqlTableScript.UpdateQueryString( strQuery, Values.ToArray() ) )
 		{
 			bError = true;
 		}

@@ -289,6 +289,8 @@ public class MobManager : MonoBehaviour {
 
 				WomanAnimation	TutorialWoman = WomanObject.GetComponent<WomanAnimation>();
 				TutorialWoman.nMonsterID = nID;
+				// The tutorial's woman does not rise: her death fails the round, as the man's does.
+				TutorialWoman.Revival = false;
 				TutorialWoman.StopTutorialAnimation(0.5f);
 				return;
 			}

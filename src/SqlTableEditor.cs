@@ -27,6 +27,7 @@ public class SqlTableEditor : MonoBehaviour {
 	private float fConnectWaitSec = 200.0f;
 
 	private string strPrevQuery = string.Empty;
+	private object[] PrevQueryValues;
 
 	public enum BaseTableInfo
 	{
@@ -1076,8 +1077,11 @@ public class SqlTableEditor : MonoBehaviour {
 	//ClassName: SqlTableEditor    
 	//LastUpdate: 2014.12.26
 	//************************************************
-	public bool UpdateQueryString( string query )
+	public bool UpdateQueryString( string query, params object[] values )
 	{
+		strPrevQuery = query;
+		PrevQueryValues = values;
+
 		if( bLocalMode )
 		{
 			return false;
@@ -1087,9 +1091,7 @@ public class SqlTableEditor : MonoBehaviour {
 
 		WWWQuery.MySQLCreateURL("http://www.meldaria.com/xe/hvz_1/v10/selectupdatequerywrapper.php");
 		
-		strPrevQuery = query;
-
-		int Result = WWWQuery.NonQuery( "cynelor", query );
+		int Result = WWWQuery.NonQuery( "cynelor", query, values );
 		
 		if( Result == -1 )
 		{
@@ -1117,7 +1119,7 @@ public class SqlTableEditor : MonoBehaviour {
 
 		WWWQuery.MySQLCreateURL("http://www.meldaria.com/xe/hvz_1/v10/selectupdatequerywrapper.php");
 
-		int Result = WWWQuery.NonQuery( "cynelor", strPrevQuery );
+		int Result = WWWQuery.NonQuery( "cynelor", strPrevQuery, PrevQueryValues );
 		
 		if( Result == -1 )
 		{

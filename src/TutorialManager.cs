@@ -1240,10 +1240,11 @@ public class TutorialManager : MonoBehaviour {
 	
 	/// <summary>
 	/// Drops every sprite reference and allows SetTutorialSprite to look them up again. It must run
-	/// before the tutorial prefab is removed and rebuilt.
+	/// before the tutorial prefab is removed and rebuilt. The failure timer is disarmed with it.
 	/// </summary>
 	public void DestroyTutorialPage()
 	{
+		bFailedCheck = false;
 		BottomLeftTextSprite = null;
 		BottomLeftTextTouchSprite = null;
 		BottomLeftWindowSprite = null;

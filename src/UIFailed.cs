@@ -620,11 +620,10 @@ public class UIFailed : MonoBehaviour
                 {
                     fScoreUpdateDeltaTime = 0f;
                     // Counts up 7 gold at most once per 0.02 s of frame time. For example, a
-                    // reward of 100 reaches 105 after 15 steps, about 0.3 s, and the branch above
-                    // then clamps the label to 100. The counter can overshoot by up to 6 before
-                    // that clamp.
+                    // reward of 100 reaches 105 after 15 steps, about 0.3 s; the label stops at 100
+                    // and the branch above then ends the count.
                     nUpdateRewardScore += 7;
-                    FailedRewardGoldLabel.text = nUpdateRewardScore.ToString();
+                    FailedRewardGoldLabel.text = Math.Min(nUpdateRewardScore, (int)MainRootScript.CurrentLevelRewardGold).ToString();
                 }
             }
         }

@@ -837,11 +837,12 @@ public class UIMainGame : MonoBehaviour
 			}
 		}
 
-        // The heart alternates heart_s and heart_b every 0.5 s. UpdateCharacterHP forces heart_s
-        // after success or failure, but this toggle runs afterwards.
+        // The heart alternates heart_s and heart_b every 0.5 s, until success or failure, after
+        // which UpdateCharacterHP keeps heart_s.
         fHeartAniTime -= Time.smoothDeltaTime;
 
-        if(fHeartAniTime <= 0)
+        if(fHeartAniTime <= 0 && MainRootScript.MainGameEventReason != MainRoot.MainGameEventChangeReason.Success
+            && MainRootScript.MainGameEventReason != MainRoot.MainGameEventChangeReason.Failed)
         {
             fHeartAniTime = 0.5f;
             bHeartAniStartImage = !bHeartAniStartImage;
@@ -1259,12 +1260,12 @@ public class UIMainGame : MonoBehaviour
 
         int milliSecond = 0;
 
-        // Below 1 s the divisor (int)timer would be 0, so the field stays at 0 there.
-        if (MainRootScript.fMainGameTimer >= 1.0f)
+        // The time-over leaves the timer a little below 0, where the field stays at 0.
+        if (MainRootScript.fMainGameTimer > 0f)
         {
             // This takes the fractional second times 60. Example: 75.5 s gives 0.5 × 60 = 30, so
             // the label shows "30".
-            milliSecond = (int)(MainRootScript.fMainGameTimer % (int)MainRootScript.fMainGameTimer * 60);
+            milliSecond = (int)(MainRootScript.fMainGameTimer % 1f * 60);
         }
 
         if (milliSecond < 10)
@@ -1299,12 +1300,8 @@ public class UIMainGame : MonoBehaviour
         }
         else//체력 50% 이하의 경우 위험상태 출력
         {
-            // The danger text turns on at half HP or below. Nothing here turns it off again,
-            // except Release.
-            if (value <= 0.5f && !MainDangerSprite.enabled)
-            {
-                MainDangerSprite.enabled = true;
-            }
+            // The danger text shows exactly while HP is at half or below.
+            MainDangerSprite.enabled = value <= 0.5f;
         }
     }
 

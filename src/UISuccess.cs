@@ -1,5 +1,5 @@
 using UnityEngine;
-using System;
+using System.Collections.Generic;
 
 /// <summary>
 /// Drives the success screen, the sibling of UIFailed. DRAVINIA_UIManager calls SetSuccessPage on
@@ -404,14 +404,16 @@ public class UISuccess : MonoBehaviour
 
 		uint Total = MainRootScript.TotalGold + MainRootScript.CurrentLevelRewardGold;
 		MainRootScript.TotalGold = Total;
-		string UpQuery = " SET BaseTableInfo.TotalGold=" + Total;
+		string UpQuery = " SET BaseTableInfo.TotalGold=?";
+		List<object> Values = new List<object> { Total };
 
 		// The match added its boxes to TempOwnedBox, the copy SetStartGame made; the account keeps
 		// them now.
 		for (int i = 0; i < GambleManagerScript.MaxGambleBoxCount; i++)
 		{
 			GambleManagerScript.OwnedBox[i] = GambleManagerScript.TempOwnedBox[i];
-			UpQuery += ", GambleBoxTableInfo." + (SqlTableEditor.GambleBoxTableInfo.BoxRet0 + i).ToString() + "=" + GambleManagerScript.OwnedBox[i];
+			UpQuery += ", GambleBoxTableInfo." + (SqlTableEditor.GambleBoxTableInfo.BoxRet0 + i).ToString() + "=?";
+			Values.Add(GambleManagerScript.OwnedBox[i]);
 		}
 
 		// Item codes 0 to 6 follow the quantity columns from GrenadeQuantity on; -1 is no item.
@@ -422,7 +424,8 @@ public class UISuccess : MonoBehaviour
 			if (nItem >= 0 && nItem <= (int)GameItemDataScript.ItemCode.POTION3)
 			{
 				bFindSkillTable = true;
-				UpQuery += ", SkillItemTableInfo." + (SqlTableEditor.SkillItemTableInfo.GrenadeQuantity + nItem).ToString() + "=0";
+				UpQuery += ", SkillItemTableInfo." + (SqlTableEditor.SkillItemTableInfo.GrenadeQuantity + nItem).ToString() + "=?";
+				Values.Add(0);
 			}
 			itemDataScript.ReleaseGameItem[i] = -1;
 		}
@@ -432,13 +435,16 @@ public class UISuccess : MonoBehaviour
 			SqlQry += ", SkillItemTableInfo";
 		}
 		SqlQry += UpQuery;
-		SqlQry += " WHERE BaseTableInfo.UserID=" + MainRootScript.UserID + " AND GambleBoxTableInfo.UserID=" + MainRootScript.UserID;
+		SqlQry += " WHERE BaseTableInfo.UserID=? AND GambleBoxTableInfo.UserID=?";
+		Values.Add(MainRootScript.UserID);
+		Values.Add(MainRootScript.UserID);
 		if (bFindSkillTable)
 		{
-			SqlQry += " AND SkillItemTableInfo.UserID=" + MainRootScript.UserID;
+			SqlQry += " AND SkillItemTableInfo.UserID=?";
+			Values.Add(MainRootScript.UserID);
 		}
 
-		if (SqlTableScript.UpdateQueryString(SqlQry) == false)
+		if (SqlTableScript.UpdateQueryString(SqlQry, Values.ToArray()) == false)
 		{
 			MainRootScript.OpenPopupWindow();
 		}

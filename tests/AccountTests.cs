@@ -5,7 +5,7 @@ using Xunit;
 
 public class AccountTests
 {
-	const string DeadServer = "Server=127.0.0.1;Port=1;User ID=game;Password=game;Database=cynelor";
+	public const string DeadServer = "Server=127.0.0.1;Port=1;User ID=game;Password=game;Database=cynelor";
 
 	static object Column(string table, string column, object userId)
 	{
@@ -145,6 +145,9 @@ public class AccountTests
 		using (GameRun run = new GameRun(online: true, device: device))
 		{
 			Environment.SetEnvironmentVariable("GAME_DB", DeadServer);
+			// A record written without a pop-up fails first; the purchase after it is what Yes sends.
+			run.Root.nCurrentLevel = 18;
+			run.Root.SetRushRecord();
 			SpendGrenade();
 			run.Wait(0.2f);
 			AssertPopup(run, true);

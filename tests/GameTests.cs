@@ -154,9 +154,23 @@ public class GameTests
 		{
 			Assert.Equal("0", GameObject.Find("TimerMinLabel").GetComponent<UILabel>().text);
 			Assert.Equal("02", GameObject.Find("TimerSecLabel").GetComponent<UILabel>().text);
-			run.Wait(3f);
+			run.Root.CurrentLevelRewardGold = 20;
+			run.Wait(2.5f);
+			// The last second counts down like the others.
+			Assert.NotEqual("00", GameObject.Find("TimerMilliSecLabel").GetComponent<UILabel>().text);
+			for (int i = 0; i < 30 && run.Root.MainSceneEventReason == MainRoot.SceneEventChangeReason.MainGameScene; i++) run.Wait(GameHost.Step);
 			Assert.Equal(MainRoot.SceneEventChangeReason.FailedScene, run.Root.MainSceneEventReason);
 			Assert.Equal("timeover_failed", GameObject.Find("FailedSprite").GetComponent<UISprite>().spriteName);
+			// Frame by frame, the gold counts up to the reward and no further, and the heart stays small.
+			UILabel gold = GameObject.Find("FailedRewardGoldLabel").GetComponent<UILabel>();
+			UISprite heart = GameObject.Find("MainAniHeartSprite").GetComponent<UISprite>();
+			for (int i = 0; i < 45; i++)
+			{
+				run.Wait(GameHost.Step);
+				Assert.InRange(int.Parse(gold.text), 0, 20);
+				Assert.Equal("heart_s", heart.spriteName);
+			}
+			Assert.Equal("20", gold.text);
 		}
 	}
 
@@ -280,9 +294,14 @@ public class GameTests
 	{
 		using (GameRun run = Play())
 		{
+			UISprite danger = GameObject.Find("MainDangerSprite").GetComponent<UISprite>();
 			run.Root.CurrentCharacterHP = 40f;
+			run.Wait(0.1f);
+			Assert.True(danger.enabled);
 			UseItem(run, 5, i => i.HealthPosionRate = 50);
 			Assert.Equal(90f, run.Root.CurrentCharacterHP);
+			run.Wait(0.1f);
+			Assert.False(danger.enabled);
 			Assert.Equal("item_off", GameObject.Find("MainItemSlot1Sprite").GetComponent<UISprite>().spriteName);
 			run.Root.CurrentCharacterHP = 80f;
 			UseItem(run, 6, i => i.HealthPosionRate = 100);

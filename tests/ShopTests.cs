@@ -190,12 +190,17 @@ public class ShopTests
 			run.Click("HeroTabButton");
 			run.Click("KeyTabButton");
 			AssertShows(run, "sprite BoxSprite2: box_in_rare");
+			// The server is gone while the box opens: the pop-up's Yes, once it is back, writes the opening.
+			Environment.SetEnvironmentVariable("GAME_DB", AccountTests.DeadServer);
 			run.Click("BoxSprite1");
 			run.Wait(1.2f);
 			run.Click("HeroTabButton");
 			AssertShows(run, "sprite KeyTabButton: tab_key_on");
 			AssertShows(run, "label RewardGoldLabel: > " + gamble.CurrentRewardGold);
 			run.Wait(4f);
+			Environment.SetEnvironmentVariable("GAME_DB", Db.ConnectionString);
+			run.Click("ReconnectYesButton");
+			run.Wait(1f);
 			Assert.Equal(500 + gamble.CurrentRewardGold, run.Root.TotalGold);
 			Assert.Equal(2u, gamble.KeyQuantity);
 			AssertShows(run, "sprite BoxSprite1: box_n");

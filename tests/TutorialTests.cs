@@ -159,13 +159,15 @@ public class TutorialTests
 		}
 	}
 
-	[Fact]
-	public void KillingACivilianFailsTheRound()
+	[Theory]
+	[InlineData("MobMan")]
+	[InlineData("MobWoman")]
+	public void KillingACivilianFailsTheRound(string civilian)
 	{
 		using (GameRun run = Start())
 		{
 			FirstRound(run);
-			TapUntil(run, "MobMan", Step.TutorialNPCFailed);
+			TapUntil(run, civilian, Step.TutorialNPCFailed);
 			run.Wait(1f);
 			Shows(run, "sprite RightTextSprite: tu_font_failed_NPC");
 			Next(run, Step.TutorialOpenDoor);
@@ -197,12 +199,18 @@ public class TutorialTests
 		}
 	}
 
-	// Leaving through the pause menu drops the tutorial's page, so a second tutorial builds it anew.
+	// Leaving through the pause menu, here in the skill round, drops the tutorial's page and disarms its failure
+	// timer, so a second tutorial builds the page anew and waits at its first hint.
 	[Fact]
 	public void ATutorialLeftThroughThePauseMenuCanBeStartedAgain()
 	{
 		using (GameRun run = Start())
 		{
+			FirstRound(run);
+			TapUntil(run, "MobZombie", Step.TutorialMonsterKillSuccess);
+			run.Wait(1f);
+			Next(run, Step.TutorialAllOpenDoor);
+			SkillRound(run);
 			run.Host.Command("key Escape");
 			Assert.Equal(MainRoot.SceneEventChangeReason.MenuScene, run.Root.MainSceneEventReason);
 			run.Wait(1.5f);
@@ -213,6 +221,8 @@ public class TutorialTests
 			run.Click("ThemaTutorialButton");
 			run.Wait(1f);
 			Shows(run, "sprite CenterTextSprite: tu_font_01");
+			run.Wait(6f);
+			Assert.Equal(Step.TutorialStart, Tutorial.enTutorialEvent);
 		}
 	}
 }

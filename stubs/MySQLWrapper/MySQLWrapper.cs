@@ -5,6 +5,7 @@
 // The endpoints whose reply is more than their SQL's are done here too:
 //   selectuserwrapper.php, usernamecountwrapper.php: the count is given as column UserCount;
 //   createselectuser.php: runs the INSERT and gives the new UserID as column UserAutoID.
+// NonQuery binds the values handed with a statement to its ? placeholders, in order.
 // MySqlConnector has no switch that refuses several statements in one call; the game sends one each time.
 using System;
 using System.Collections.Generic;
@@ -94,7 +95,7 @@ public class MySQLWrapper : MonoBehaviour
 		}
 	}
 
-	public int NonQuery( string database, string sql )
+	public int NonQuery( string database, string sql, params object[] values )
 	{
 		try
 		{
@@ -106,7 +107,12 @@ public class MySQLWrapper : MonoBehaviour
 				}
 				connection.Open();
 
-				return new MySqlCommand( sql, connection ).ExecuteNonQuery();
+				var command = new MySqlCommand( sql, connection );
+				foreach( object value in values )
+				{
+					command.Parameters.Add( new MySqlParameter { Value = value } );
+				}
+				return command.ExecuteNonQuery();
 			}
 		}
 		catch( Exception )
