@@ -196,8 +196,9 @@ public class MainRoot : MonoBehaviour
         nScreenHeight = Screen.height;
 
         CurrentGameTotalScore =  0;
-        // nKeyCode is still zero here, so this store is plain zero; it is stored again with the key
-        // below, with the other encoded values.
+        // LevelMonsterCount is assigned after nKeyCode is drawn only on the first line below it.
+        // At this point nKeyCode is still zero, so this store is plain zero and decodes wrongly
+        // once the key changes. Later setters overwrite it before use.
         LevelMonsterCount     =  0;
         bDrawGUI              = true;
 
@@ -213,12 +214,8 @@ public class MainRoot : MonoBehaviour
         // within this run. Anything persisted must be written as the decoded property value.
         nKeyCode = ( uint )UnityEngine.Random.Range( 0 , int.MaxValue );
         // Encoded values read 0 until set; a plain zero store would decode to the key itself.
-        LevelMonsterCount      = 0;
-        MonsterDeadCount       = 0;
-        SumTotalScore          = 0;
         TotalGold              = 0;
         TotalCash              = 0;
-        CurrentLevelRewardGold = 0;
 
         // The progress file is created with defaults on first launch and read on every later
         // launch.

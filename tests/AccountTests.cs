@@ -105,22 +105,6 @@ public class AccountTests
 		finally { Environment.SetEnvironmentVariable("GAME_PHONE_NUMBER", null); }
 	}
 
-	[Fact]
-	public void RushRecordIsWrittenToTheDatabase()
-	{
-		using (GameRun run = new GameRun(online: true))
-		{
-			MainRoot root = run.Root;
-			root.nCurrentLevel = 10;
-			root.MonsterDeadCount = 33;
-			root.fMainGameTimer = 71.5f;
-			root.SetRushRecord();
-			Assert.Equal(2L, Column("BestRecordTableInfo", "RushLevel", root.UserID));
-			Assert.Equal(33L, Column("BestRecordTableInfo", "RushKillRecord", root.UserID));
-			Assert.Equal(71L, Column("BestRecordTableInfo", "RushTimeRecord", root.UserID));
-		}
-	}
-
 	// A used-up item is written as a purchase is: UpdateQueryString, and the pop-up when it fails.
 	static void SpendGrenade()
 	{

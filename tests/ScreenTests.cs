@@ -2,8 +2,8 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Theme, level and wait screens. Play in the shop is not there yet, so each test enters the theme screen
-// through MainRoot's scene event, as the shop will.
+// Theme, level and wait screens. Each test enters the theme screen through MainRoot's scene event, as the
+// shop's Play does.
 public class ScreenTests
 {
 	static GameRun ThemeScreen(params int[] open)

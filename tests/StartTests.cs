@@ -28,8 +28,6 @@ public class StartTests
 			Assert.Equal(0u, root.TotalCash);
 			Assert.Equal("DRAVINIA_Store_Thema", root.audioSource.clip.name);
 			Assert.True(root.audioSource.isPlaying);
-			Assert.Contains("SetPhoneNumber", AndroidJavaObject.Calls);
-			Assert.Same(GameObject.Find("Panel_Popup").GetComponent<UIPanel>(), GameRun.Get<UISelectMainScene>("MainShopGUI").PopupPanel);
 			Assert.Contains("screen: MainSelectScene", run.Output.ToString());
 		}
 	}

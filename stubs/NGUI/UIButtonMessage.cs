@@ -6,11 +6,8 @@ public class UIButtonMessage : MonoBehaviour
 	public enum Trigger
 	{
 		OnClick,
-		OnMouseOver,
-		OnMouseOut,
 		OnPress,
-		OnRelease,
-		OnDoubleClick
+		OnRelease
 	}
 
 	// Receiver of the message; null means this button's own object.

@@ -144,7 +144,8 @@ namespace UnityEngine
 		public static float Repeat(float t, float length) { return t - (float)Math.Floor(t / length) * length; }
 	}
 
-	// Seeded from the GAME_SEED setting when it is set, so a run can be repeated.
+	// Seeded from the GAME_SEED setting when it is set. Only UnityEngine.Random draws from it; the game's own
+	// System.Random fields are not seeded from it.
 	public static class Random
 	{
 		static readonly System.Random rng = Create();

@@ -238,8 +238,6 @@ namespace UnityEngine
 			return found;
 		}
 
-		internal static bool Has(MonoBehaviour mb, string name) { return Find(mb.GetType(), name).Length > 0; }
-
 		// A method with no parameter is called even when an argument is given, as Unity does.
 		internal static bool Call(MonoBehaviour mb, string name, object value)
 		{
