@@ -85,7 +85,8 @@ public class TutorialTests
 		Until(run, Step.TutorialSkillUsedMonsterKill);
 	}
 
-	static void PlayToClear(GameRun run)
+	// The first round won, then the skill round up to its kill step.
+	static void PlayToSkillRound(GameRun run)
 	{
 		FirstRound(run);
 		TapUntil(run, "MobZombie", Step.TutorialMonsterKillSuccess);
@@ -93,6 +94,11 @@ public class TutorialTests
 		Shows(run, "sprite BottomRightTextSprite: tu_font_05");
 		Next(run, Step.TutorialAllOpenDoor);
 		SkillRound(run);
+	}
+
+	static void PlayToClear(GameRun run)
+	{
+		PlayToSkillRound(run);
 		run.Click("MainItemSlot1Sprite");
 		Until(run, Step.TutorialSkillUsed);
 		run.Wait(1.5f);
@@ -206,11 +212,7 @@ public class TutorialTests
 	{
 		using (GameRun run = Start())
 		{
-			FirstRound(run);
-			TapUntil(run, "MobZombie", Step.TutorialMonsterKillSuccess);
-			run.Wait(1f);
-			Next(run, Step.TutorialAllOpenDoor);
-			SkillRound(run);
+			PlayToSkillRound(run);
 			run.Host.Command("key Escape");
 			Assert.Equal(MainRoot.SceneEventChangeReason.MenuScene, run.Root.MainSceneEventReason);
 			run.Wait(1.5f);
