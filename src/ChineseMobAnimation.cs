@@ -1,5 +1,6 @@
 using UnityEngine;
 using System;
+using System.Globalization;
 
 /// <summary>
 /// Drives one enemy: hops toward the player, takes hits and item effects, and on death or on
@@ -129,7 +130,7 @@ public class ChineseMobAnimation : MonoBehaviour
 			fWalkTime = 0.0f;
 		}else{
 			string strBuffer = string.Format("0.{0}{1}", nRandTime, nRandTimeTwo);
-			fWalkTime = float.Parse(strBuffer);
+			fWalkTime = float.Parse(strBuffer, CultureInfo.InvariantCulture);
 		}
 
         if (bRevival)

@@ -915,14 +915,14 @@ public class PlayerAnimation : MonoBehaviour
 	{
 		if(!bPurge)
 		{
-			// Reapplying an active debuff refreshes its factor and duration. SetAttackSpeed runs
-			// only on first application, so a new factor does not change clip speed until the
-			// debuff expires or something else calls SetAttackSpeed.
+			// Reapplying an active debuff refreshes its factor and duration, and the clips take
+			// the new factor at once.
 			if(bAttackSpeedDown)
 			{
 				bAttackSpeedDown = true;
 				fAttackDecreaseValue = fValue;
 				fCurrentAttackSpeedHoldingSec = fSec;
+				SetAttackSpeed();
 			}
 			else
 			{

@@ -343,6 +343,11 @@ public class SqlTableEditor : MonoBehaviour {
 
 		MSWRecordSet Result = WWWQuery.Query( "cynelor", QueryStr );
 		
+		if( Result == null )
+		{
+			return false;
+		}
+
 		int UserCount = 0;
 		
 		while( Result.Read() )

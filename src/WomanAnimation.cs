@@ -237,8 +237,9 @@ public class WomanAnimation : MonoBehaviour
 				AnimationComponent.Play(AttackClip[nEventType].name);
 			}
 	
-			// Runs after she has arrived and the chosen attack clip has ended.
-			if(bDie == false && bMove == false && AnimationComponent.IsPlaying(AttackClip[nEventType].name) == false)
+			// Runs after she has arrived and the chosen attack clip has ended, not while the stop
+			// timer holds the clip.
+			if(bDie == false && bMove == false && bStop == false && AnimationComponent.IsPlaying(AttackClip[nEventType].name) == false)
 			{
 
 				// Only event 0 pays out. With GetRewardGold 100, the level reward rises by 100.

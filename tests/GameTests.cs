@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -224,6 +225,25 @@ public class GameTests
 		Assert.Equal("item_off", GameObject.Find("MainItemSlot1Sprite").GetComponent<UISprite>().spriteName);
 	}
 
+	// The pause between a Chinese zombie's hops is a dotted number, also where the phone writes decimals with a comma.
+	[Fact]
+	public void AChineseZombieHopsOnAfterAShortPause()
+	{
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+		try
+		{
+			using (GameRun run = Play(l => l.MobPrefabName = new[] { "ChineseZombie" }))
+			{
+				ChineseMobAnimation zombie = Next<ChineseMobAnimation>(run);
+				Vector3 start = zombie.transform.position;
+				run.Wait(3f);
+				Assert.True(zombie.transform.position.magnitude < start.magnitude - 1.2f);
+			}
+		}
+		finally { CultureInfo.CurrentCulture = culture; }
+	}
+
 	[Fact]
 	public void TheGrenadeKillsEveryZombieOnTheField()
 	{
@@ -258,6 +278,24 @@ public class GameTests
 			Assert.NotEqual(at, zombie.transform.position);
 			Assert.True(run.Root.fMainGameTimer < clock);
 			Assert.Null(GameObject.Find("STATUS_Sleep(Clone)"));
+		}
+	}
+
+	[Fact]
+	public void TheStopwatchFreezesAWomanWhoHasArrived()
+	{
+		using (GameRun run = Play(l => l.NPCWomanPrefabName = new[] { "NPCWoman" }))
+		{
+			GameRun.Get<ProbHouseMain>("HouseAnimation").WomanRate = 100;
+			WomanAnimation woman = Next<WomanAnimation>(run);
+			for (int i = 0; i < 400 && !woman.AnimationComponent.IsPlaying("Thanks") && !woman.AnimationComponent.IsPlaying("Wave"); i++) run.Wait(GameHost.Step);
+			run.Wait(0.5f);
+			UseItem(run, 1, i => i.StopTimer = 3);
+			run.Wait(2f);
+			Assert.False(woman == null);
+			Assert.Equal(0u, run.Root.CurrentLevelRewardGold);
+			run.Wait(2f);
+			Assert.True(woman == null);
 		}
 	}
 
