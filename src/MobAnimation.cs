@@ -157,10 +157,12 @@ public class MobAnimation : MonoBehaviour
 		case MainRoot.SceneEventChangeReason.TutorialScene:
 		case MainRoot.SceneEventChangeReason.MainGameScene:
 		case MainRoot.SceneEventChangeReason.RushMainGameScene:
-			ResumeAnimation();
+			// While the stop timer holds the clip, the menu leaves it stopped; the stop's end
+			// resumes it.
+			if (!bStop) ResumeAnimation();
 			break;
 		case MainRoot.SceneEventChangeReason.MenuScene:
-			PauseAnimation();
+			if (!bStop) PauseAnimation();
 			break;
 		}
 	}

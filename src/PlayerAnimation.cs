@@ -1148,14 +1148,18 @@ public class PlayerAnimation : MonoBehaviour
 		return false;
 	}
 
-	public void ThrowPlay()
+	/// <summary>
+	/// Refused, and false, while a throw or stopwatch clip is playing.
+	/// </summary>
+	public bool ThrowPlay()
 	{
 		if(bThrowPlay || bStopwatchPlay)
 		{
-			return;
+			return false;
 		}
 		bThrowPlay = true;
 		AnimationComponent.Play(ThrowClip.name);
+		return true;
 	}
 
 	public void WaitPlay()
@@ -1166,14 +1170,15 @@ public class PlayerAnimation : MonoBehaviour
 		}
 	}
 
-	public void StopwatchPlay()
+	public bool StopwatchPlay()
 	{
 		if(bThrowPlay || bStopwatchPlay)
 		{
-			return;
+			return false;
 		}
 		bStopwatchPlay = true;
 		AnimationComponent.Play(StopwatchClip.name);
+		return true;
 	}
 
 	/// <summary>

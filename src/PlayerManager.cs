@@ -280,7 +280,10 @@ public class PlayerManager : MonoBehaviour {
 						if(InstancePlayer != null)
 						{
 							PlayerAnimation PlayerAni = (PlayerAnimation)InstancePlayer.GetComponent<PlayerAnimation>();
-							PlayerAni.ThrowPlay();
+							// A hero still throwing or using the stopwatch refuses it, and the
+							// charge is kept.
+							if(!PlayerAni.ThrowPlay())
+								return;
 						}
 					}
 					else if(itemDataScript.SkillItemInfomation[itemDataScript.SelectedGameItem[nSkill]].StopTimer > 0){
@@ -289,7 +292,8 @@ public class PlayerManager : MonoBehaviour {
 						if(InstancePlayer != null)
 						{
 							PlayerAnimation PlayerAni = (PlayerAnimation)InstancePlayer.GetComponent<PlayerAnimation>();
-							PlayerAni.StopwatchPlay();
+							if(!PlayerAni.StopwatchPlay())
+								return;
 						}
 					}
 					else if(itemDataScript.SkillItemInfomation[itemDataScript.SelectedGameItem[nSkill]].PurgeActive){

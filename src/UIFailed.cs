@@ -241,10 +241,16 @@ public class UIFailed : MonoBehaviour
 
 
     /// <summary>
-    /// Sets the failed page.
+    /// Sets the failed page. A second FailedScene of the same level (resume from the pause menu)
+    /// finds the page set and changes nothing, so the level pays once.
     /// </summary>
     public void SetFailedPage()
     {
+        if (FailedSprite != null)
+        {
+            return;
+        }
+
         FailedRewardGoldLabel = GetLabelObjectComponent("FailedRewardGoldLabel");
         FailedReturnAgainSprite = GetSpriteObjectComponent("FailedReturnAgainSprite");
         FailedReturnLevelSprite = GetSpriteObjectComponent("FailedReturnLevelSprite");

@@ -263,10 +263,10 @@ public class GameTests
 	[Fact]
 	public void TheStopwatchStopsTheMonstersAndTheClock()
 	{
-		using (GameRun run = Play())
+		using (GameRun run = Play(online: true))
 		{
 			MobAnimation zombie = Next<MobAnimation>(run);
-			UseItem(run, 1, i => i.StopTimer = 3);
+			UseItem(run, 1, i => i.StopTimer = 5);
 			run.Wait(0.5f);
 			Vector3 at = zombie.transform.position;
 			float clock = run.Root.fMainGameTimer;
@@ -274,7 +274,13 @@ public class GameTests
 			Assert.Equal(at, zombie.transform.position);
 			Assert.Equal(clock, run.Root.fMainGameTimer);
 			Assert.NotNull(GameObject.Find("STATUS_Sleep(Clone)"));
-			run.Wait(2f);
+			// The pause menu and back: the stopped zombie stays still.
+			run.Click("MainPauseSprite");
+			run.Wait(1f);
+			run.Click("ReturnGameSprite");
+			run.Wait(1.5f);
+			Assert.False(zombie.AnimationComponent.isPlaying);
+			run.Wait(3f);
 			Assert.NotEqual(at, zombie.transform.position);
 			Assert.True(run.Root.fMainGameTimer < clock);
 			Assert.Null(GameObject.Find("STATUS_Sleep(Clone)"));
@@ -296,6 +302,30 @@ public class GameTests
 			Assert.Equal(0u, run.Root.CurrentLevelRewardGold);
 			run.Wait(2f);
 			Assert.True(woman == null);
+		}
+	}
+
+	[Fact]
+	public void ASecondItemTappedDuringTheThrowIsNotSpent()
+	{
+		using (GameRun run = Play())
+		{
+			Next<MobAnimation>(run);
+			GameItemDataScript items = GameRun.Get<GameItemDataScript>("DataScriptObject");
+			GameItemInfomationData watch = items.SkillItemInfomation[1];
+			watch.StopTimer = 3;
+			watch.bActive = true;
+			watch.nCount = 1;
+			items.SelectedGameItem[1] = 1;
+			UseItem(run, 0, i => i.Damage = 10);
+			run.Click("MainItemSlot2Sprite");
+			Assert.Equal(1, watch.nCount);
+			Assert.Equal(1, items.SelectedGameItem[1]);
+			run.Wait(1.5f);
+			run.Click("MainItemSlot2Sprite");
+			run.Wait(1f);
+			Assert.Equal(0, watch.nCount);
+			Assert.NotNull(GameObject.Find("STATUS_Sleep(Clone)"));
 		}
 	}
 
@@ -458,6 +488,14 @@ public class GameTests
 			run.Host.Command("tap 400 240");
 			Assert.Equal(reward.ToString(), label.text);
 			Assert.False(GameObject.Find("LeftButtonSprite").GetComponent<UISprite>().enabled);
+			// The pause menu over the failed screen, and back: the level pays once.
+			run.Click("MainPauseSprite");
+			run.Wait(1f);
+			run.Click("ReturnGameSprite");
+			run.Wait(1.5f);
+			Assert.Equal(MainRoot.SceneEventChangeReason.FailedScene, run.Root.MainSceneEventReason);
+			Assert.Equal(22000u + reward, run.Root.TotalGold);
+			Assert.Equal(22000L + reward, Convert.ToInt64(Db.Scalar("SELECT TotalGold FROM BaseTableInfo WHERE UserID=@p0", run.Root.UserID)));
 		}
 	}
 
