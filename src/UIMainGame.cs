@@ -303,8 +303,8 @@ public class UIMainGame : MonoBehaviour
         itemDataScript = DataScriptObject.GetComponent<GameItemDataScript>();
 
         //플레이어 매니져
-        GameObject PlayerManager = GameObject.Find("Player");
-        PlayerManagerScript = PlayerManager.GetComponent<global::PlayerManager>();
+        GameObject PlayerObject = GameObject.Find("Player");
+        PlayerManagerScript = PlayerObject.GetComponent<PlayerManager>();
 
         //사운드 스크립트
         GameObject GUISoundObject = GameObject.Find("GUISound");
