@@ -186,8 +186,8 @@ public class UIItemStoreTab : MonoBehaviour {
     /// </summary>
     public void Release(int nCharac) {
         //캐릭터,무기정보 로드
-        SelectedWeapon1Item = ItemDataScript.WeaponInfomation[(int)nCharac].SelectedWeapon1;
-        SelectedWeapon2Item = ItemDataScript.WeaponInfomation[(int)nCharac].SelectedWeapon2;
+        SelectedWeapon1Item = ItemDataScript.WeaponInfomation[nCharac].SelectedWeapon1;
+        SelectedWeapon2Item = ItemDataScript.WeaponInfomation[nCharac].SelectedWeapon2;
 		DrawSelectedCharacter = nCharac;
         DrawSelectedWeaponLayout = 0;
 		if(SelectedWeapon1Item >= 0)
@@ -197,8 +197,8 @@ public class UIItemStoreTab : MonoBehaviour {
 
         // These bonuses are read for the weapon chosen above, so the order of the slot checks
         // decides which stats are exposed.
-        SelectedDamageIncrease = ItemDataScript.GetWeaponDamage((int)nCharac, DrawSelectedWeaponLayout);
-        SelectedCriChanceIncrease = ItemDataScript.GetWeaponCriChance((int)nCharac, DrawSelectedWeaponLayout);  
+        SelectedDamageIncrease = ItemDataScript.GetWeaponDamage(nCharac, DrawSelectedWeaponLayout);
+        SelectedCriChanceIncrease = ItemDataScript.GetWeaponCriChance(nCharac, DrawSelectedWeaponLayout);  
     }
 	
 	/// <summary>
@@ -271,8 +271,8 @@ public class UIItemStoreTab : MonoBehaviour {
         SelectedWeapon1Item = -1;
         SelectedWeapon2Item = -1;
         // Only an owned weapon is equipped. Weapons 0-2 of every hero go to slot 1.
-        if( ItemDataScript.WeaponInfomation[(int)DrawSelectedCharacter].weaponKind[(int)DrawSelectedWeaponLayout].bPurchaseWeaponItem == true )
-            ItemDataScript.WeaponInfomation[(int)DrawSelectedCharacter].SelectedWeapon1 = (int)DrawSelectedWeaponLayout;
+        if( ItemDataScript.WeaponInfomation[DrawSelectedCharacter].weaponKind[DrawSelectedWeaponLayout].bPurchaseWeaponItem == true )
+            ItemDataScript.WeaponInfomation[DrawSelectedCharacter].SelectedWeapon1 = DrawSelectedWeaponLayout;
         SelectedCharacterWeaponItemEquip();
         SelectedWeaponItemInfo();
     }
@@ -285,8 +285,8 @@ public class UIItemStoreTab : MonoBehaviour {
         DrawSelectedCharacter = 1;
         SelectedWeapon1Item = -1;
         SelectedWeapon2Item = -1;
-        if( ItemDataScript.WeaponInfomation[(int)DrawSelectedCharacter].weaponKind[(int)DrawSelectedWeaponLayout].bPurchaseWeaponItem == true )
-            ItemDataScript.WeaponInfomation[(int)DrawSelectedCharacter].SelectedWeapon1 = (int)DrawSelectedWeaponLayout;
+        if( ItemDataScript.WeaponInfomation[DrawSelectedCharacter].weaponKind[DrawSelectedWeaponLayout].bPurchaseWeaponItem == true )
+            ItemDataScript.WeaponInfomation[DrawSelectedCharacter].SelectedWeapon1 = DrawSelectedWeaponLayout;
         SelectedCharacterWeaponItemEquip();
         SelectedWeaponItemInfo();
     }
@@ -299,8 +299,8 @@ public class UIItemStoreTab : MonoBehaviour {
         DrawSelectedCharacter = 1;
         SelectedWeapon1Item = -1;
         SelectedWeapon2Item = -1;
-        if( ItemDataScript.WeaponInfomation[(int)DrawSelectedCharacter].weaponKind[(int)DrawSelectedWeaponLayout].bPurchaseWeaponItem == true )
-            ItemDataScript.WeaponInfomation[(int)DrawSelectedCharacter].SelectedWeapon1 = (int)DrawSelectedWeaponLayout;
+        if( ItemDataScript.WeaponInfomation[DrawSelectedCharacter].weaponKind[DrawSelectedWeaponLayout].bPurchaseWeaponItem == true )
+            ItemDataScript.WeaponInfomation[DrawSelectedCharacter].SelectedWeapon1 = DrawSelectedWeaponLayout;
         SelectedCharacterWeaponItemEquip();
         SelectedWeaponItemInfo();
     }
@@ -313,8 +313,8 @@ public class UIItemStoreTab : MonoBehaviour {
         DrawSelectedCharacter = 2;
         SelectedWeapon1Item = -1;
         SelectedWeapon2Item = -1;
-        if( ItemDataScript.WeaponInfomation[(int)DrawSelectedCharacter].weaponKind[(int)DrawSelectedWeaponLayout].bPurchaseWeaponItem == true )
-            ItemDataScript.WeaponInfomation[(int)DrawSelectedCharacter].SelectedWeapon1 = (int)DrawSelectedWeaponLayout;
+        if( ItemDataScript.WeaponInfomation[DrawSelectedCharacter].weaponKind[DrawSelectedWeaponLayout].bPurchaseWeaponItem == true )
+            ItemDataScript.WeaponInfomation[DrawSelectedCharacter].SelectedWeapon1 = DrawSelectedWeaponLayout;
         SelectedCharacterWeaponItemEquip();
         SelectedWeaponItemInfo();
     }
@@ -327,8 +327,8 @@ public class UIItemStoreTab : MonoBehaviour {
         DrawSelectedCharacter = 2;
         SelectedWeapon1Item = -1;
         SelectedWeapon2Item = -1;
-        if( ItemDataScript.WeaponInfomation[(int)DrawSelectedCharacter].weaponKind[(int)DrawSelectedWeaponLayout].bPurchaseWeaponItem == true )
-            ItemDataScript.WeaponInfomation[(int)DrawSelectedCharacter].SelectedWeapon1 = (int)DrawSelectedWeaponLayout;
+        if( ItemDataScript.WeaponInfomation[DrawSelectedCharacter].weaponKind[DrawSelectedWeaponLayout].bPurchaseWeaponItem == true )
+            ItemDataScript.WeaponInfomation[DrawSelectedCharacter].SelectedWeapon1 = DrawSelectedWeaponLayout;
         SelectedCharacterWeaponItemEquip();
         SelectedWeaponItemInfo();
     }
@@ -341,8 +341,8 @@ public class UIItemStoreTab : MonoBehaviour {
         DrawSelectedCharacter = 2;
         SelectedWeapon1Item = -1;
         SelectedWeapon2Item = -1;
-        if( ItemDataScript.WeaponInfomation[(int)DrawSelectedCharacter].weaponKind[(int)DrawSelectedWeaponLayout].bPurchaseWeaponItem == true )
-            ItemDataScript.WeaponInfomation[(int)DrawSelectedCharacter].SelectedWeapon1 = (int)DrawSelectedWeaponLayout;
+        if( ItemDataScript.WeaponInfomation[DrawSelectedCharacter].weaponKind[DrawSelectedWeaponLayout].bPurchaseWeaponItem == true )
+            ItemDataScript.WeaponInfomation[DrawSelectedCharacter].SelectedWeapon1 = DrawSelectedWeaponLayout;
         SelectedCharacterWeaponItemEquip();
         SelectedWeaponItemInfo();
     }
@@ -356,8 +356,8 @@ public class UIItemStoreTab : MonoBehaviour {
         SelectedWeapon1Item = -1;
         SelectedWeapon2Item = -1;
         // Weapons 3-5 of the six-weapon heroes go to the second slot.
-        if( ItemDataScript.WeaponInfomation[(int)DrawSelectedCharacter].weaponKind[(int)DrawSelectedWeaponLayout].bPurchaseWeaponItem == true )
-            ItemDataScript.WeaponInfomation[(int)DrawSelectedCharacter].SelectedWeapon2 = (int)DrawSelectedWeaponLayout;
+        if( ItemDataScript.WeaponInfomation[DrawSelectedCharacter].weaponKind[DrawSelectedWeaponLayout].bPurchaseWeaponItem == true )
+            ItemDataScript.WeaponInfomation[DrawSelectedCharacter].SelectedWeapon2 = DrawSelectedWeaponLayout;
         SelectedCharacterWeaponItemEquip();
         SelectedWeaponItemInfo();
     }
@@ -370,8 +370,8 @@ public class UIItemStoreTab : MonoBehaviour {
         DrawSelectedCharacter = 2;
         SelectedWeapon1Item = -1;
         SelectedWeapon2Item = -1;
-        if( ItemDataScript.WeaponInfomation[(int)DrawSelectedCharacter].weaponKind[(int)DrawSelectedWeaponLayout].bPurchaseWeaponItem == true )
-            ItemDataScript.WeaponInfomation[(int)DrawSelectedCharacter].SelectedWeapon2 = (int)DrawSelectedWeaponLayout;
+        if( ItemDataScript.WeaponInfomation[DrawSelectedCharacter].weaponKind[DrawSelectedWeaponLayout].bPurchaseWeaponItem == true )
+            ItemDataScript.WeaponInfomation[DrawSelectedCharacter].SelectedWeapon2 = DrawSelectedWeaponLayout;
         SelectedCharacterWeaponItemEquip();
         SelectedWeaponItemInfo();
     }
@@ -384,8 +384,8 @@ public class UIItemStoreTab : MonoBehaviour {
         DrawSelectedCharacter = 2;
         SelectedWeapon1Item = -1;
         SelectedWeapon2Item = -1;
-        if( ItemDataScript.WeaponInfomation[(int)DrawSelectedCharacter].weaponKind[(int)DrawSelectedWeaponLayout].bPurchaseWeaponItem == true )
-            ItemDataScript.WeaponInfomation[(int)DrawSelectedCharacter].SelectedWeapon2 = (int)DrawSelectedWeaponLayout;
+        if( ItemDataScript.WeaponInfomation[DrawSelectedCharacter].weaponKind[DrawSelectedWeaponLayout].bPurchaseWeaponItem == true )
+            ItemDataScript.WeaponInfomation[DrawSelectedCharacter].SelectedWeapon2 = DrawSelectedWeaponLayout;
         SelectedCharacterWeaponItemEquip();
         SelectedWeaponItemInfo();
     }
@@ -398,8 +398,8 @@ public class UIItemStoreTab : MonoBehaviour {
         DrawSelectedCharacter = 3;
         SelectedWeapon1Item = -1;
         SelectedWeapon2Item = -1;
-        if( ItemDataScript.WeaponInfomation[(int)DrawSelectedCharacter].weaponKind[(int)DrawSelectedWeaponLayout].bPurchaseWeaponItem == true )
-            ItemDataScript.WeaponInfomation[(int)DrawSelectedCharacter].SelectedWeapon1 = (int)DrawSelectedWeaponLayout;
+        if( ItemDataScript.WeaponInfomation[DrawSelectedCharacter].weaponKind[DrawSelectedWeaponLayout].bPurchaseWeaponItem == true )
+            ItemDataScript.WeaponInfomation[DrawSelectedCharacter].SelectedWeapon1 = DrawSelectedWeaponLayout;
         SelectedCharacterWeaponItemEquip();
         SelectedWeaponItemInfo();
     }
@@ -412,8 +412,8 @@ public class UIItemStoreTab : MonoBehaviour {
         DrawSelectedCharacter = 3;
         SelectedWeapon1Item = -1;
         SelectedWeapon2Item = -1;
-        if( ItemDataScript.WeaponInfomation[(int)DrawSelectedCharacter].weaponKind[(int)DrawSelectedWeaponLayout].bPurchaseWeaponItem == true )
-            ItemDataScript.WeaponInfomation[(int)DrawSelectedCharacter].SelectedWeapon1 = (int)DrawSelectedWeaponLayout;
+        if( ItemDataScript.WeaponInfomation[DrawSelectedCharacter].weaponKind[DrawSelectedWeaponLayout].bPurchaseWeaponItem == true )
+            ItemDataScript.WeaponInfomation[DrawSelectedCharacter].SelectedWeapon1 = DrawSelectedWeaponLayout;
         SelectedCharacterWeaponItemEquip();
         SelectedWeaponItemInfo();
     }
@@ -426,8 +426,8 @@ public class UIItemStoreTab : MonoBehaviour {
         DrawSelectedCharacter = 3;
         SelectedWeapon1Item = -1;
         SelectedWeapon2Item = -1;
-        if( ItemDataScript.WeaponInfomation[(int)DrawSelectedCharacter].weaponKind[(int)DrawSelectedWeaponLayout].bPurchaseWeaponItem == true )
-            ItemDataScript.WeaponInfomation[(int)DrawSelectedCharacter].SelectedWeapon1 = (int)DrawSelectedWeaponLayout;
+        if( ItemDataScript.WeaponInfomation[DrawSelectedCharacter].weaponKind[DrawSelectedWeaponLayout].bPurchaseWeaponItem == true )
+            ItemDataScript.WeaponInfomation[DrawSelectedCharacter].SelectedWeapon1 = DrawSelectedWeaponLayout;
         SelectedCharacterWeaponItemEquip();
         SelectedWeaponItemInfo();
     }
@@ -441,8 +441,8 @@ public class UIItemStoreTab : MonoBehaviour {
         SelectedWeapon1Item = -1;
         SelectedWeapon2Item = -1;
         // Weapons 3-5 of this hero go to the second slot.
-        if( ItemDataScript.WeaponInfomation[(int)DrawSelectedCharacter].weaponKind[(int)DrawSelectedWeaponLayout].bPurchaseWeaponItem == true )
-            ItemDataScript.WeaponInfomation[(int)DrawSelectedCharacter].SelectedWeapon2 = (int)DrawSelectedWeaponLayout;
+        if( ItemDataScript.WeaponInfomation[DrawSelectedCharacter].weaponKind[DrawSelectedWeaponLayout].bPurchaseWeaponItem == true )
+            ItemDataScript.WeaponInfomation[DrawSelectedCharacter].SelectedWeapon2 = DrawSelectedWeaponLayout;
         SelectedCharacterWeaponItemEquip();
         SelectedWeaponItemInfo();
     }
@@ -455,8 +455,8 @@ public class UIItemStoreTab : MonoBehaviour {
         DrawSelectedCharacter = 3;
         SelectedWeapon1Item = -1;
         SelectedWeapon2Item = -1;
-        if( ItemDataScript.WeaponInfomation[(int)DrawSelectedCharacter].weaponKind[(int)DrawSelectedWeaponLayout].bPurchaseWeaponItem == true )
-            ItemDataScript.WeaponInfomation[(int)DrawSelectedCharacter].SelectedWeapon2 = (int)DrawSelectedWeaponLayout;
+        if( ItemDataScript.WeaponInfomation[DrawSelectedCharacter].weaponKind[DrawSelectedWeaponLayout].bPurchaseWeaponItem == true )
+            ItemDataScript.WeaponInfomation[DrawSelectedCharacter].SelectedWeapon2 = DrawSelectedWeaponLayout;
         SelectedCharacterWeaponItemEquip();
         SelectedWeaponItemInfo();
     }
@@ -469,8 +469,8 @@ public class UIItemStoreTab : MonoBehaviour {
         DrawSelectedCharacter = 3;
         SelectedWeapon1Item = -1;
         SelectedWeapon2Item = -1;
-        if( ItemDataScript.WeaponInfomation[(int)DrawSelectedCharacter].weaponKind[(int)DrawSelectedWeaponLayout].bPurchaseWeaponItem == true )
-            ItemDataScript.WeaponInfomation[(int)DrawSelectedCharacter].SelectedWeapon2 = (int)DrawSelectedWeaponLayout;
+        if( ItemDataScript.WeaponInfomation[DrawSelectedCharacter].weaponKind[DrawSelectedWeaponLayout].bPurchaseWeaponItem == true )
+            ItemDataScript.WeaponInfomation[DrawSelectedCharacter].SelectedWeapon2 = DrawSelectedWeaponLayout;
         SelectedCharacterWeaponItemEquip();
         SelectedWeaponItemInfo();
     }
@@ -483,8 +483,8 @@ public class UIItemStoreTab : MonoBehaviour {
         DrawSelectedCharacter = 4;
         SelectedWeapon1Item = -1;
         SelectedWeapon2Item = -1;
-        if( ItemDataScript.WeaponInfomation[(int)DrawSelectedCharacter].weaponKind[(int)DrawSelectedWeaponLayout].bPurchaseWeaponItem == true )
-            ItemDataScript.WeaponInfomation[(int)DrawSelectedCharacter].SelectedWeapon1 = (int)DrawSelectedWeaponLayout;
+        if( ItemDataScript.WeaponInfomation[DrawSelectedCharacter].weaponKind[DrawSelectedWeaponLayout].bPurchaseWeaponItem == true )
+            ItemDataScript.WeaponInfomation[DrawSelectedCharacter].SelectedWeapon1 = DrawSelectedWeaponLayout;
         SelectedCharacterWeaponItemEquip();
         SelectedWeaponItemInfo();
     }
@@ -497,8 +497,8 @@ public class UIItemStoreTab : MonoBehaviour {
         DrawSelectedCharacter = 4;
         SelectedWeapon1Item = -1;
         SelectedWeapon2Item = -1;
-        if( ItemDataScript.WeaponInfomation[(int)DrawSelectedCharacter].weaponKind[(int)DrawSelectedWeaponLayout].bPurchaseWeaponItem == true )
-            ItemDataScript.WeaponInfomation[(int)DrawSelectedCharacter].SelectedWeapon1 = (int)DrawSelectedWeaponLayout;
+        if( ItemDataScript.WeaponInfomation[DrawSelectedCharacter].weaponKind[DrawSelectedWeaponLayout].bPurchaseWeaponItem == true )
+            ItemDataScript.WeaponInfomation[DrawSelectedCharacter].SelectedWeapon1 = DrawSelectedWeaponLayout;
         SelectedCharacterWeaponItemEquip();
         SelectedWeaponItemInfo();
     }
@@ -511,8 +511,8 @@ public class UIItemStoreTab : MonoBehaviour {
         DrawSelectedCharacter = 4;
         SelectedWeapon1Item = -1;
         SelectedWeapon2Item = -1;
-        if( ItemDataScript.WeaponInfomation[(int)DrawSelectedCharacter].weaponKind[(int)DrawSelectedWeaponLayout].bPurchaseWeaponItem == true )
-            ItemDataScript.WeaponInfomation[(int)DrawSelectedCharacter].SelectedWeapon1 = (int)DrawSelectedWeaponLayout;
+        if( ItemDataScript.WeaponInfomation[DrawSelectedCharacter].weaponKind[DrawSelectedWeaponLayout].bPurchaseWeaponItem == true )
+            ItemDataScript.WeaponInfomation[DrawSelectedCharacter].SelectedWeapon1 = DrawSelectedWeaponLayout;
         SelectedCharacterWeaponItemEquip();
         SelectedWeaponItemInfo();
     }
@@ -523,8 +523,8 @@ public class UIItemStoreTab : MonoBehaviour {
         GUISoundScript.PlayMainSceneGUIEquipClickSound();
         DrawSelectedGameItemLayout = 0;
         // Tapping an active skill item equips it. An inactive one is only shown with its prices.
-        if( ItemDataScript.SkillItemInfomation[(int)DrawSelectedGameItemLayout].bActive == true )
-            ItemDataScript.EquipSelectedItem((int)DrawSelectedGameItemLayout);
+        if( ItemDataScript.SkillItemInfomation[DrawSelectedGameItemLayout].bActive == true )
+            ItemDataScript.EquipSelectedItem(DrawSelectedGameItemLayout);
         SelectedGameItemInfo();
         SelectedGameItemEquip();
     }
@@ -534,8 +534,8 @@ public class UIItemStoreTab : MonoBehaviour {
         GUISound GUISoundScript = GUISoundObject.GetComponent<GUISound>();
         GUISoundScript.PlayMainSceneGUIEquipClickSound();
         DrawSelectedGameItemLayout = 1;
-        if( ItemDataScript.SkillItemInfomation[(int)DrawSelectedGameItemLayout].bActive == true )
-            ItemDataScript.EquipSelectedItem((int)DrawSelectedGameItemLayout);
+        if( ItemDataScript.SkillItemInfomation[DrawSelectedGameItemLayout].bActive == true )
+            ItemDataScript.EquipSelectedItem(DrawSelectedGameItemLayout);
         SelectedGameItemInfo();
         SelectedGameItemEquip();
     }
@@ -545,8 +545,8 @@ public class UIItemStoreTab : MonoBehaviour {
         GUISound GUISoundScript = GUISoundObject.GetComponent<GUISound>();
         GUISoundScript.PlayMainSceneGUIEquipClickSound();
         DrawSelectedGameItemLayout = 2;
-        if( ItemDataScript.SkillItemInfomation[(int)DrawSelectedGameItemLayout].bActive == true )
-            ItemDataScript.EquipSelectedItem((int)DrawSelectedGameItemLayout);
+        if( ItemDataScript.SkillItemInfomation[DrawSelectedGameItemLayout].bActive == true )
+            ItemDataScript.EquipSelectedItem(DrawSelectedGameItemLayout);
         SelectedGameItemInfo();
         SelectedGameItemEquip();
     }
@@ -556,8 +556,8 @@ public class UIItemStoreTab : MonoBehaviour {
         GUISound GUISoundScript = GUISoundObject.GetComponent<GUISound>();
         GUISoundScript.PlayMainSceneGUIEquipClickSound();
         DrawSelectedGameItemLayout = 3;
-        if( ItemDataScript.SkillItemInfomation[(int)DrawSelectedGameItemLayout].bActive == true )
-            ItemDataScript.EquipSelectedItem((int)DrawSelectedGameItemLayout);
+        if( ItemDataScript.SkillItemInfomation[DrawSelectedGameItemLayout].bActive == true )
+            ItemDataScript.EquipSelectedItem(DrawSelectedGameItemLayout);
         SelectedGameItemInfo();
         SelectedGameItemEquip();
     }
@@ -567,8 +567,8 @@ public class UIItemStoreTab : MonoBehaviour {
         GUISound GUISoundScript = GUISoundObject.GetComponent<GUISound>();
         GUISoundScript.PlayMainSceneGUIEquipClickSound();
         DrawSelectedGameItemLayout = 4;
-        if( ItemDataScript.SkillItemInfomation[(int)DrawSelectedGameItemLayout].bActive == true )
-            ItemDataScript.EquipSelectedItem((int)DrawSelectedGameItemLayout);
+        if( ItemDataScript.SkillItemInfomation[DrawSelectedGameItemLayout].bActive == true )
+            ItemDataScript.EquipSelectedItem(DrawSelectedGameItemLayout);
         SelectedGameItemInfo();
         SelectedGameItemEquip();
     }
@@ -578,8 +578,8 @@ public class UIItemStoreTab : MonoBehaviour {
         GUISound GUISoundScript = GUISoundObject.GetComponent<GUISound>();
         GUISoundScript.PlayMainSceneGUIEquipClickSound();
         DrawSelectedGameItemLayout = 5;
-        if( ItemDataScript.SkillItemInfomation[(int)DrawSelectedGameItemLayout].bActive == true )
-            ItemDataScript.EquipSelectedItem((int)DrawSelectedGameItemLayout);
+        if( ItemDataScript.SkillItemInfomation[DrawSelectedGameItemLayout].bActive == true )
+            ItemDataScript.EquipSelectedItem(DrawSelectedGameItemLayout);
         SelectedGameItemInfo();
         SelectedGameItemEquip();
     }
@@ -589,8 +589,8 @@ public class UIItemStoreTab : MonoBehaviour {
         GUISound GUISoundScript = GUISoundObject.GetComponent<GUISound>();
         GUISoundScript.PlayMainSceneGUIEquipClickSound();
         DrawSelectedGameItemLayout = 6;
-        if( ItemDataScript.SkillItemInfomation[(int)DrawSelectedGameItemLayout].bActive == true )
-            ItemDataScript.EquipSelectedItem((int)DrawSelectedGameItemLayout);
+        if( ItemDataScript.SkillItemInfomation[DrawSelectedGameItemLayout].bActive == true )
+            ItemDataScript.EquipSelectedItem(DrawSelectedGameItemLayout);
         SelectedGameItemInfo();
         SelectedGameItemEquip();
     }
@@ -1254,7 +1254,7 @@ public class UIItemStoreTab : MonoBehaviour {
 		// the skill item.
 		SelectedItemLayoutSprite.enabled = false;
 
-        switch ((int)DrawSelectedCharacter) {
+        switch (DrawSelectedCharacter) {
             case 0:
 				// DrawSelectedWeaponLayout must be a valid index into the shown hero's array: 0-2
 				// or 0-5.
@@ -1357,16 +1357,16 @@ public class UIItemStoreTab : MonoBehaviour {
 		// The buy buttons only come alive when the weapon on display belongs to the hero picked in
 		// the character tab. The purchase methods charge against that hero, not against
 		// DrawSelectedCharacter.
-		if( (int)DrawSelectedCharacter == UICharacterSelectTabScript.GetSelectedCharacter() )
+		if( DrawSelectedCharacter == UICharacterSelectTabScript.GetSelectedCharacter() )
 		{
 	        // A price of 0 means the weapon cannot be bought with that currency, so its button
 	        // stays on buy_off with the collider off. The gold and cash buttons are decided
 	        // independently, so either one, both or neither may be enabled.
-	        if ( ItemDataScript.WeaponInfomation[(int)DrawSelectedCharacter].weaponKind[(int)DrawSelectedWeaponLayout].bPurchaseWeaponItem == false && ItemDataScript.WeaponInfomation[(int)DrawSelectedCharacter].weaponKind[(int)DrawSelectedWeaponLayout].WeaponNeedGold > 0) {
+	        if ( ItemDataScript.WeaponInfomation[DrawSelectedCharacter].weaponKind[DrawSelectedWeaponLayout].bPurchaseWeaponItem == false && ItemDataScript.WeaponInfomation[DrawSelectedCharacter].weaponKind[DrawSelectedWeaponLayout].WeaponNeedGold > 0) {
 	            GoldBuySprite.collider.enabled = true;
 	            GoldBuySprite.spriteName = ItemStoreTabTextureNameList.buy_g.ToString();
 	        }
-	        if ( ItemDataScript.WeaponInfomation[(int)DrawSelectedCharacter].weaponKind[(int)DrawSelectedWeaponLayout].bPurchaseWeaponItem == false && ItemDataScript.WeaponInfomation[(int)DrawSelectedCharacter].weaponKind[(int)DrawSelectedWeaponLayout].WeaponNeedCash > 0) {
+	        if ( ItemDataScript.WeaponInfomation[DrawSelectedCharacter].weaponKind[DrawSelectedWeaponLayout].bPurchaseWeaponItem == false && ItemDataScript.WeaponInfomation[DrawSelectedCharacter].weaponKind[DrawSelectedWeaponLayout].WeaponNeedCash > 0) {
 	            CashBuySprite.collider.enabled = true;
 	            CashBuySprite.spriteName = ItemStoreTabTextureNameList.buy_c.ToString();
 	        }
@@ -1387,7 +1387,7 @@ public class UIItemStoreTab : MonoBehaviour {
         SelectedItemLayoutSprite.enabled = true;
         SelectedItemSprite.spriteName = GameItemSprite[DrawSelectedGameItemLayout].spriteName;
 		// DrawSelectedGameItemLayout must be 0-6, the same range as GameItemObject.
-		int TempSpriteNameEnum = ((int)DrawSelectedGameItemLayout);
+		int TempSpriteNameEnum = DrawSelectedGameItemLayout;
         if (TempSpriteNameEnum > 4)
             TempSpriteNameEnum = 4;
 		// The three health potions share a single description sprite. Any index above 4 is clamped
@@ -1401,8 +1401,8 @@ public class UIItemStoreTab : MonoBehaviour {
         CashBuySprite.collider.enabled = false;
 
         // An active item is equipped as soon as it is shown, and both buy buttons stay off.
-        if (ItemDataScript.SkillItemInfomation[(int)DrawSelectedGameItemLayout].bActive == true) {
-            ItemDataScript.EquipSelectedItem((int)DrawSelectedGameItemLayout);
+        if (ItemDataScript.SkillItemInfomation[DrawSelectedGameItemLayout].bActive == true) {
+            ItemDataScript.EquipSelectedItem(DrawSelectedGameItemLayout);
             GoldBuySprite.spriteName = ItemStoreTabTextureNameList.buy_off.ToString();
             CashBuySprite.spriteName = ItemStoreTabTextureNameList.buy_off.ToString();
         }
@@ -1410,11 +1410,11 @@ public class UIItemStoreTab : MonoBehaviour {
             GoldBuySprite.spriteName = ItemStoreTabTextureNameList.buy_off.ToString();
             CashBuySprite.spriteName = ItemStoreTabTextureNameList.buy_off.ToString();
             // A price of 0 leaves that currency's button disabled.
-            if (ItemDataScript.SkillItemInfomation[(int)DrawSelectedGameItemLayout].ItemNeedGold > 0) {
+            if (ItemDataScript.SkillItemInfomation[DrawSelectedGameItemLayout].ItemNeedGold > 0) {
                 GoldBuySprite.collider.enabled = true;
                 GoldBuySprite.spriteName = ItemStoreTabTextureNameList.buy_g.ToString();
             }
-            if (ItemDataScript.SkillItemInfomation[(int)DrawSelectedGameItemLayout].ItemNeedCash > 0) {
+            if (ItemDataScript.SkillItemInfomation[DrawSelectedGameItemLayout].ItemNeedCash > 0) {
                 CashBuySprite.collider.enabled = true;
                 CashBuySprite.spriteName = ItemStoreTabTextureNameList.buy_c.ToString();
             }
