@@ -545,7 +545,7 @@ public class TutorialManager : MonoBehaviour {
 			if(enPrevTutorialEvent != enTutorialEvent)
 			{
 				GameObject PlayerObject = GameObject.Find("Player");
-				PlayerManager PlayerScript =(PlayerManager) PlayerObject.GetComponent<PlayerManager>();
+				PlayerManager PlayerScript = PlayerObject.GetComponent<PlayerManager>();
 				MainRootScript.MaxCharacterHP = PlayerScript.GetDefaultCharacterHP();
 				MainRootScript.CurrentCharacterHP = MainRootScript.MaxCharacterHP;
 				
@@ -665,7 +665,7 @@ public class TutorialManager : MonoBehaviour {
 			if(enPrevTutorialEvent != enTutorialEvent)
 			{
 				GameObject PlayerObject = GameObject.Find("Player");
-				PlayerManager PlayerScript =(PlayerManager) PlayerObject.GetComponent<PlayerManager>();
+				PlayerManager PlayerScript = PlayerObject.GetComponent<PlayerManager>();
 				MainRootScript.MaxCharacterHP = PlayerScript.GetDefaultCharacterHP();
 				MainRootScript.CurrentCharacterHP = MainRootScript.MaxCharacterHP;
 
@@ -976,7 +976,7 @@ public class TutorialManager : MonoBehaviour {
 					// Depends on enum order: TutorialStart is 1, so steps 1 to 4 map to tu_font_01
 					// to tu_font_04. For example, TutorialOpenDoor (3) maps to tu_font_01 + 2,
 					// which is tu_font_03.
-					TutorialTextureNameList textureList = TutorialTextureNameList.tu_font_01 + (int)(enTutorialEvent - (int)1);
+					TutorialTextureNameList textureList = TutorialTextureNameList.tu_font_01 + (int)(enTutorialEvent - 1);
 					CenterTextSprite.spriteName = textureList.ToString();
 					
 					CenterTextSprite.MakePixelPerfect();
@@ -992,7 +992,7 @@ public class TutorialManager : MonoBehaviour {
 			case TutorialEvent.TutorialDoor:
 				if(LeftTextSprite.enabled == false)
 				{
-					TutorialTextureNameList textureList = TutorialTextureNameList.tu_font_01 + (int)(enTutorialEvent - (int)1);
+					TutorialTextureNameList textureList = TutorialTextureNameList.tu_font_01 + (int)(enTutorialEvent - 1);
 					LeftTextSprite.spriteName = textureList.ToString();
 					
 					LeftTextSprite.MakePixelPerfect();
@@ -1008,7 +1008,7 @@ public class TutorialManager : MonoBehaviour {
 			case TutorialEvent.TutorialOpenDoor:
 				if(RightTextSprite.enabled == false)
 				{
-					TutorialTextureNameList textureList = TutorialTextureNameList.tu_font_01 + (int)(enTutorialEvent - (int)1);
+					TutorialTextureNameList textureList = TutorialTextureNameList.tu_font_01 + (int)(enTutorialEvent - 1);
 					RightTextSprite.spriteName = textureList.ToString();
 					
 					RightTextSprite.MakePixelPerfect();
@@ -1024,7 +1024,7 @@ public class TutorialManager : MonoBehaviour {
 			case TutorialEvent.TutorialMoveButton:
 				if(BottomRightTextSprite.enabled == false)
 				{
-					TutorialTextureNameList textureList = TutorialTextureNameList.tu_font_01 + (int)(enTutorialEvent - (int)1);
+					TutorialTextureNameList textureList = TutorialTextureNameList.tu_font_01 + (int)(enTutorialEvent - 1);
 					BottomRightTextSprite.spriteName = textureList.ToString();
 					
 					BottomRightTextSprite.MakePixelPerfect();
