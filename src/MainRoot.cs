@@ -890,7 +890,7 @@ public class MainRoot : MonoBehaviour
             audioSource.loop = true;
             // Theme BGM starts at enum index 4 (zombie_bgm), so nThema 0 to 3 select the four
             // theme tracks.
-            audioSource.clip = SetMainBGMSoundClip( (MainRootSoundNameList)( 4 + nThema ) );
+            audioSource.clip = SetMainBGMSoundClip( MainRootSoundNameList.zombie_bgm + nThema );
             audioSource.Play();
         }
     }
