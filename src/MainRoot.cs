@@ -308,10 +308,10 @@ public class MainRoot : MonoBehaviour
     }
 
     // Event processing when the application on pause
-    void OnApplicationPause(bool boolean)
+    void OnApplicationPause(bool bPause)
     { 
         // Leaving a running match while paused drops the player back to the menu.
-        if(boolean)
+        if(bPause)
         {
             bDrawGUI = false;
 
