@@ -170,7 +170,7 @@ public class PlayerManager : MonoBehaviour {
 	{
 		if(InstancePlayer != null)
 		{
-			PlayerAnimation PlayerAni = (PlayerAnimation)InstancePlayer.GetComponent<PlayerAnimation>();
+			PlayerAnimation PlayerAni = InstancePlayer.GetComponent<PlayerAnimation>();
 			PlayerAni.Release();
 			PlayerAni.DefaultAnimation();
 		}
@@ -184,7 +184,7 @@ public class PlayerManager : MonoBehaviour {
 	{
 		if(InstancePlayer != null)
 		{
-			PlayerAnimation PlayerAni = (PlayerAnimation)InstancePlayer.GetComponent<PlayerAnimation>();
+			PlayerAnimation PlayerAni = InstancePlayer.GetComponent<PlayerAnimation>();
 			PlayerAni.Release();
 			PlayerAni.ReleaseEvent();
 			Destroy(InstancePlayer);
@@ -198,7 +198,7 @@ public class PlayerManager : MonoBehaviour {
 	public float CharacterSpeed(){
 		if(InstancePlayer != null)
 		{
-			PlayerAnimation PlayerAni = (PlayerAnimation)InstancePlayer.GetComponent<PlayerAnimation>();
+			PlayerAnimation PlayerAni = InstancePlayer.GetComponent<PlayerAnimation>();
 			return  PlayerAni.fDefaultSpeed;
 		}
 		return 1.0f;
@@ -207,7 +207,7 @@ public class PlayerManager : MonoBehaviour {
 	public bool LoseAnimation(){
 		if(InstancePlayer != null)
 		{	
-			PlayerAnimation PlayerAni = (PlayerAnimation)InstancePlayer.GetComponent<PlayerAnimation>();
+			PlayerAnimation PlayerAni = InstancePlayer.GetComponent<PlayerAnimation>();
 			return  PlayerAni.bLose;
 		}
 		return false;
@@ -252,7 +252,7 @@ public class PlayerManager : MonoBehaviour {
 		
 		if(InstancePlayer != null)
 		{
-			PlayerAnimation PlayerAni = (PlayerAnimation)InstancePlayer.GetComponent<PlayerAnimation>();
+			PlayerAnimation PlayerAni = InstancePlayer.GetComponent<PlayerAnimation>();
 			PlayerAni.ThrowPlay();
 		}
 			
@@ -279,7 +279,7 @@ public class PlayerManager : MonoBehaviour {
 						
 						if(InstancePlayer != null)
 						{
-							PlayerAnimation PlayerAni = (PlayerAnimation)InstancePlayer.GetComponent<PlayerAnimation>();
+							PlayerAnimation PlayerAni = InstancePlayer.GetComponent<PlayerAnimation>();
 							// A hero still throwing or using the stopwatch refuses it, and the
 							// charge is kept.
 							if(!PlayerAni.ThrowPlay())
@@ -291,7 +291,7 @@ public class PlayerManager : MonoBehaviour {
 						
 						if(InstancePlayer != null)
 						{
-							PlayerAnimation PlayerAni = (PlayerAnimation)InstancePlayer.GetComponent<PlayerAnimation>();
+							PlayerAnimation PlayerAni = InstancePlayer.GetComponent<PlayerAnimation>();
 							if(!PlayerAni.StopwatchPlay())
 								return;
 						}
@@ -299,7 +299,7 @@ public class PlayerManager : MonoBehaviour {
 					else if(itemDataScript.SkillItemInfomation[itemDataScript.SelectedGameItem[nSkill]].PurgeActive){
 						if(InstancePlayer != null)
 						{	
-							PlayerAnimation PlayerAni = (PlayerAnimation)InstancePlayer.GetComponent<PlayerAnimation>();
+							PlayerAnimation PlayerAni = InstancePlayer.GetComponent<PlayerAnimation>();
 							PlayerAni.UpdatePurge();
 							
 							GUISoundScript.SkillCleanseSound();
@@ -309,7 +309,7 @@ public class PlayerManager : MonoBehaviour {
 						float AttackSpeedValue = itemDataScript.SkillItemInfomation[itemDataScript.SelectedGameItem[nSkill]].AttackSpeedValue;
 						if(InstancePlayer != null)
 						{
-							PlayerAnimation PlayerAni = (PlayerAnimation)InstancePlayer.GetComponent<PlayerAnimation>();
+							PlayerAnimation PlayerAni = InstancePlayer.GetComponent<PlayerAnimation>();
 							PlayerAni.UpdateAttackSpeedIncrease(AttackSpeedValue);
 						}
 					}
@@ -317,7 +317,7 @@ public class PlayerManager : MonoBehaviour {
 					{
 						if(InstancePlayer != null)
 						{
-							PlayerAnimation PlayerAni = (PlayerAnimation)InstancePlayer.GetComponent<PlayerAnimation>();
+							PlayerAnimation PlayerAni = InstancePlayer.GetComponent<PlayerAnimation>();
 							PlayerAni.PosionRate(itemDataScript.SkillItemInfomation[itemDataScript.SelectedGameItem[nSkill]].HealthPosionRate);
 							
 							GUISoundScript.SkillPotionSound();
@@ -379,7 +379,7 @@ public class PlayerManager : MonoBehaviour {
 	{
 		if(InstancePlayer != null)
 		{
-			PlayerAnimation PlayerAni = (PlayerAnimation)InstancePlayer.GetComponent<PlayerAnimation>();
+			PlayerAnimation PlayerAni = InstancePlayer.GetComponent<PlayerAnimation>();
 			return PlayerAni.DefaultCharacterHP;
 		}
 		
@@ -390,7 +390,7 @@ public class PlayerManager : MonoBehaviour {
 	{
 		if(InstancePlayer != null)
 		{
-			PlayerAnimation PlayerAni = (PlayerAnimation)InstancePlayer.GetComponent<PlayerAnimation>();
+			PlayerAnimation PlayerAni = InstancePlayer.GetComponent<PlayerAnimation>();
 			PlayerAni.WaitPlay();
 		}
 	}
