@@ -54,7 +54,7 @@ public class PoisonDamage : MonoBehaviour {
 			Transform PlayerObj = objPlayer.transform.GetChild(i);
 			if(PlayerObj.tag == "Player")
 			{	
-				PlayerAnimation PlayerAni = (PlayerAnimation)PlayerObj.GetComponent<PlayerAnimation>();
+				PlayerAnimation PlayerAni = PlayerObj.GetComponent<PlayerAnimation>();
 				PlayerAni.UpdatePoisonDamage(fHitDamage, fPoisonDelaySec);
 			}		
 		}
