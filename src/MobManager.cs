@@ -368,7 +368,7 @@ public class MobManager : MonoBehaviour {
 
 				if( MobObj.transform.tag == "MobChinese" )
 				{
-					ChineseMobAnimation	MonsterMob = MobObj.GetComponent<ChineseMobAnimation>() as ChineseMobAnimation;
+					ChineseMobAnimation	MonsterMob = MobObj.GetComponent<ChineseMobAnimation>();
 
 					// Copies the prefab walk speed into the default before any change, so the
 					// Chinese mob starts at its normal pace.
@@ -429,7 +429,7 @@ public class MobManager : MonoBehaviour {
 
 				if( MobObj.transform.tag == "MobChinese" )
 				{
-					ChineseMobAnimation	MonsterMob		= MobObj.GetComponent<ChineseMobAnimation>() as ChineseMobAnimation;
+					ChineseMobAnimation	MonsterMob		= MobObj.GetComponent<ChineseMobAnimation>();
 					MonsterMob.ZombieAnimationSpeed		= MainRootScript.fRushModeChineseAnimationSpeed;
 
 					// Rush Chinese mobs walk 0.2 faster than the rush speed before level 9 and 0.8
@@ -486,7 +486,7 @@ public class MobManager : MonoBehaviour {
 
 			if( MobObj.transform.tag == "MobChinese" )
 			{
-				ChineseMobAnimation	MonsterMob = MobObj.GetComponent<ChineseMobAnimation>() as ChineseMobAnimation;
+				ChineseMobAnimation	MonsterMob = MobObj.GetComponent<ChineseMobAnimation>();
 
 				MonsterMob.ZombieAnimationSpeed = 1f;
 				MonsterMob.ZombieDefaultWalkSpeed	= MonsterMob.ZombieWalkSpeed;
@@ -590,7 +590,7 @@ public class MobManager : MonoBehaviour {
 		}
 		else if( MonsterTrans.tag == "MobBoss" )
 		{			
-			BossMobAnimation BossMonsterMob = MonsterTrans.GetComponent<BossMobAnimation>() as BossMobAnimation;
+			BossMobAnimation BossMonsterMob = MonsterTrans.GetComponent<BossMobAnimation>();
 
 			// Boss health is read from MainRoot, not from the boss component.
 			if( MainRootScript.fCurrentBossMonsterHP > 0 )
