@@ -426,8 +426,8 @@ public class DRAVINIA_UIManager : MonoBehaviour
 
 			MainShopPrefab.transform.position = UiCameraObject.transform.position;
 			MainShopPrefab.transform.parent = UiCameraObject.transform;
-			Vector3 scaleLoadingPanel = new Vector3(1.0f, 1.0f, 1.0f);
-			MainShopPrefab.transform.localScale = scaleLoadingPanel;
+			Vector3 scaleMainShop = new Vector3(1.0f, 1.0f, 1.0f);
+			MainShopPrefab.transform.localScale = scaleMainShop;
 			
 			UIPanel[] panel = MainShopPrefab.GetComponentsInChildren<UIPanel>();
 
