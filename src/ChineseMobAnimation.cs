@@ -840,7 +840,7 @@ public class ChineseMobAnimation : MonoBehaviour
     private AudioClip SetMonsterSoundClip(MonsterSoundList SelectClipName)
     {
         // The enum names must match the clip file names, e.g. "Sound/Monster/Monster_Hit".
-        SoundClip =  (AudioClip)Resources.Load(strPath + SelectClipName.ToString(), typeof(AudioClip)) as AudioClip;
+        SoundClip =  (AudioClip)Resources.Load(strPath + SelectClipName.ToString(), typeof(AudioClip));
 
         return SoundClip;
     }
