@@ -252,7 +252,7 @@ public class UISelectLevel : MonoBehaviour
 	{
 		// enSelectedThemaScene holds the theme's first level index, so slot nLevel maps to that
 		// index plus the slot; for example 9 + 2 = level 11.
-		int nLevelState = (int)UISelectThemaScript.enSelectedThemaScene+(int)nLevel;
+		int nLevelState = (int)UISelectThemaScript.enSelectedThemaScene+nLevel;
 		
 		// Open level
 		if(MainRootScript.LevelDesign[nLevelState].OpenLevel == true) {			
