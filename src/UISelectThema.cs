@@ -265,7 +265,7 @@ public class UISelectThema : MonoBehaviour {
         // A theme counts as unlocked when its first level is open; the index matches
         // ThemaSceneList.MummyThema. A locked theme only gets the "_off" sprite here; its click
         // handler still selects it.
-        bOpen = MainRootScript.LevelDesign[9].OpenLevel;
+        bOpen = MainRootScript.LevelDesign[(int)ThemaSceneList.MummyThema].OpenLevel;
         if (bOpen == true)
         {
             
@@ -283,7 +283,7 @@ public class UISelectThema : MonoBehaviour {
         ObjChineseZombie = GameObject.Find("ThemaGuegsiSprite");
         ChineseZombieSprite = ObjChineseZombie.GetComponent<UISprite>();
 		
-		bOpen = MainRootScript.LevelDesign[18].OpenLevel;
+		bOpen = MainRootScript.LevelDesign[(int)ThemaSceneList.ChineseZombieThema].OpenLevel;
         if (bOpen == true)
         {
             
@@ -300,7 +300,7 @@ public class UISelectThema : MonoBehaviour {
 		ObjFrankenstein = GameObject.Find("ThemaCloneSprite");
         FrankensteinSprite = ObjFrankenstein.GetComponent<UISprite>();
         
-        bOpen = MainRootScript.LevelDesign[27].OpenLevel;
+        bOpen = MainRootScript.LevelDesign[(int)ThemaSceneList.FrankensteinThema].OpenLevel;
         if (bOpen == true)
         {
             
@@ -318,7 +318,7 @@ public class UISelectThema : MonoBehaviour {
         AllMonsterSprite = ObjAllMonster.GetComponent<UISprite>();
         
         // Zombie has no check, so it always shows its unlocked sprite.
-        bOpen = MainRootScript.LevelDesign[36].OpenLevel;
+        bOpen = MainRootScript.LevelDesign[(int)ThemaSceneList.AllMonsterThema].OpenLevel;
         if (bOpen == true)
         {
             
