@@ -1210,8 +1210,8 @@ public class UICharacterSelectTab : MonoBehaviour {
 			UpgradeSelectedUISpirte.enabled = false;
 		}
 		else {
-			// For an owned hero, both indices move together, so a later purchase refresh (line
-			// 1094) keeps this hero selected.
+			// For an owned hero, both indices move together, so a later purchase refresh
+			// (CharacPurchaseUpdate) keeps this hero selected.
 			bCloseCharacEquip = false;
 			
 			SelectedCharacter = nDrawCharac;
